@@ -399,7 +399,7 @@ namespace filemanager
 		{
 			try
 			{
-				string root=Path.GetFullPath(Page.Server.MapPath(mRootFolder)).TrimEnd('\\')+"\\";
+				string root=Path.GetFullPath(Page.Server.MapPath(mRootFolder)).TrimEnd('\\','/')+Path.DirectorySeparatorChar;
 				string target=Path.GetFullPath(fullpath);
 				return target.Length>root.Length && target.ToLower().StartsWith(root.ToLower());
 			}

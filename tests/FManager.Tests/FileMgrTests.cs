@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using FileManager;
+using Xunit;
+
+namespace FManager.Tests
+{
+    public class FileMgrTests
+    {
+        [Fact]
+        public void JsonFileRoundTripsAMapObject()
+        {
+            string dir = TestPaths.NewTempDir();
+
+            string name = FileManager.FileManager.CreateJsonFile("{\"FromDate\":\"2020-01-01\",\"Location\":\"Beijing\"}", "map", dir);
+            MapObject map = FileManager.FileManager.ReadJsonFile(name, dir);
+
+            Assert.Equal("map", name);
+            Assert.Equal("2020-01-01", map.FromDate);
+            Assert.Equal("Beijing", map.Location);
+            Assert.Null(map.ToDate);
+        }
+
+        [Fact]
+        public void ExistingNameIsReportedAndTheFileLeftAlone()
+        {
+            string dir = TestPaths.NewTempDir();
+            File.WriteAllText(Path.Combine(dir, "map.json"), "{}");
+
+            string result = FileManager.FileManager.CreateJsonFile("{\"ViewBy\":\"day\"}", "map", dir);
+
+            Assert.Equal("File with this name already exists.", result);
+            Assert.Equal("{}", File.ReadAllText(Path.Combine(dir, "map.json")));
+        }
+
+        [Fact]
+        public void NameLeavingTheFolderIsRefused()
+        {
+            string dir = TestPaths.NewTempDir();
+
+            Assert.Throws<UnauthorizedAccessException>(() => FileManager.FileManager.CreateJsonFile("{}", "../escape", dir));
+            Assert.Throws<UnauthorizedAccessException>(() => FileManager.FileManager.ReadJsonFile("../escape", dir));
+        }
+    }
+}
