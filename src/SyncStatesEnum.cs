@@ -19,5 +19,15 @@ namespace Com.Zenvalor.Phoebe.FManager
         /// 没网状态下建相册不会同步
         /// </summary>
         NeverSyn,
+
+        /// <summary>
+        /// 网络状态未知（未关联或需上传）
+        /// </summary>
+        NetUnknown,
+
+        /// <summary>
+        /// 已同步，本地已修改
+        /// </summary>
+        FinSynToNet,
     }
 }

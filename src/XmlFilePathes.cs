@@ -1,0 +1,15 @@
+using Com.Zenvalor.Phoebe.PhoebeGlobal;
+
+namespace Com.Zenvalor.Phoebe.FManager
+{
+    /// <summary>
+    /// XML文件路径
+    /// </summary>
+    public static class XmlFilePathes
+    {
+        /// <summary>
+        /// 精选集XML文件路径
+        /// </summary>
+        public static string s_ChoseAlbumXmlPath = PhoebeGlobalUtil.GetAppDataPath() + "\\" + XmlFileNames.m_sChoseAlbumFileName;
+    }
+}

@@ -1,0 +1,53 @@
+using System.IO;
+using System.Xml;
+using Com.Zenvalor.Phoebe.FManager;
+using Xunit;
+using static FManager.Tests.ChoseAlbumXml;
+
+namespace FManager.Tests
+{
+    public class XmlHelperTests
+    {
+        [Fact]
+        public void AddNodeReportsADuplicate()
+        {
+            XmlNode root = XmlHelper.CreateXmlDocument("Root").DocumentElement;
+            XmlNode first, second;
+
+            Assert.Equal(XmlOperationResults.s_Success, XmlHelper.AddNode(root, "Item", "Key", "a", out first));
+            XmlHelper.SetAttributeValue(first, "Key", "a");
+
+            Assert.Equal(XmlOperationResults.s_Repeat, XmlHelper.AddNode(root, "Item", "Key", "a", out second));
+            Assert.Same(first, second);
+            Assert.Equal(1, root.ChildNodes.Count);
+        }
+
+        [Fact]
+        public void ParentScopedGetNodeFindsTheFileOfThatAlbum()
+        {
+            XmlNode root = XmlHelper.CreateXmlDocument("Root").DocumentElement;
+            XmlNode album1 = AddAlbum(root, "g1", "one", "0", "0");
+            XmlNode album2 = AddAlbum(root, "g2", "two", "0", "0");
+            AddFile(album1, "/p/a.jpg", "1", "0", "s");
+            XmlNode inAlbum2 = AddFile(album2, "/p/a.jpg", "2", "0", "s");
+
+            XmlNode found = XmlHelper.GetNode(album2, XmlConstStringDefine.sChose_AlbumElement_GuidAttribute,
+                XmlConstStringDefine.sChose_FileElement, XmlConstStringDefine.sChose_FileElement_FullPathAttribute, "/p/a.jpg");
+
+            Assert.Same(inAlbum2, found);
+        }
+
+        [Fact]
+        public void SaveXmlDocumentReplacesTheTarget()
+        {
+            string target = Path.Combine(TestPaths.NewTempDir(), "doc.xml");
+            File.WriteAllText(target, "old content");
+
+            XmlHelper.SaveXmlDocument(XmlHelper.CreateXmlDocument("NewRoot"), target);
+
+            var doc = new XmlDocument();
+            doc.Load(target);
+            Assert.Equal("NewRoot", doc.DocumentElement.Name);
+        }
+    }
+}
