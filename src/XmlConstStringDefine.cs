@@ -86,6 +86,21 @@ namespace Com.Zenvalor.Phoebe.FManager
         public const string sLocal_FileElement_PhotoIDAttribute = "PhotoID";
 
         /// <summary>
+        /// 网络相册节点
+        /// </summary>
+        public const string sNet_AlbumElement = "NetAlbum";
+
+        /// <summary>
+        /// 网络相册ID
+        /// </summary>
+        public const string sNet_AlbumElement_AlbumIDAttribute = "AlbumID";
+
+        /// <summary>
+        /// 网络照片节点
+        /// </summary>
+        public const string sNet_PhotoElement = "Photo";
+
+        /// <summary>
         /// 网络相册同步状态
         /// </summary>
         public const string sNet_AlbumElement_SynStateAttribute = "SynState";

@@ -11,5 +11,10 @@ namespace Com.Zenvalor.Phoebe.FManager
         /// 精选集XML文件路径
         /// </summary>
         public static string s_ChoseAlbumXmlPath = PhoebeGlobalUtil.GetAppDataPath() + "\\" + XmlFileNames.m_sChoseAlbumFileName;
+
+        /// <summary>
+        /// 网络相册XML文件路径
+        /// </summary>
+        public static string s_NetAlbumXmlPath = PhoebeGlobalUtil.GetAppDataPath() + "\\" + XmlFileNames.m_sNetAlbumFileName;
     }
 }

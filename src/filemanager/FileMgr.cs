@@ -4,10 +4,15 @@ using System.Data;
 using System.IO;
 using System.Text;
 
-namespace FileManager
+namespace Com.Zenvalor.Phoebe.FManager
 {
     public class FileManager
     {
+        /// <summary>
+        /// The pixel height a thumbnail is decoded to.
+        /// </summary>
+        public static int s_DecoderHeight = 160;
+
         public  static string GetFileName()
         {
             // Gives a random name of the form "xxxxxxxx.xxx"; CreateJsonFile still appends

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using FileManager;
+using Com.Zenvalor.Phoebe.FManager;
 using Xunit;
 
 namespace FManager.Tests
@@ -12,8 +12,8 @@ namespace FManager.Tests
         {
             string dir = TestPaths.NewTempDir();
 
-            string name = FileManager.FileManager.CreateJsonFile("{\"FromDate\":\"2020-01-01\",\"Location\":\"Beijing\"}", "map", dir);
-            MapObject map = FileManager.FileManager.ReadJsonFile(name, dir);
+            string name = FileManager.CreateJsonFile("{\"FromDate\":\"2020-01-01\",\"Location\":\"Beijing\"}", "map", dir);
+            MapObject map = FileManager.ReadJsonFile(name, dir);
 
             Assert.Equal("map", name);
             Assert.Equal("2020-01-01", map.FromDate);
@@ -27,7 +27,7 @@ namespace FManager.Tests
             string dir = TestPaths.NewTempDir();
             File.WriteAllText(Path.Combine(dir, "map.json"), "{}");
 
-            string result = FileManager.FileManager.CreateJsonFile("{\"ViewBy\":\"day\"}", "map", dir);
+            string result = FileManager.CreateJsonFile("{\"ViewBy\":\"day\"}", "map", dir);
 
             Assert.Equal("File with this name already exists.", result);
             Assert.Equal("{}", File.ReadAllText(Path.Combine(dir, "map.json")));
@@ -38,8 +38,8 @@ namespace FManager.Tests
         {
             string dir = TestPaths.NewTempDir();
 
-            Assert.Throws<UnauthorizedAccessException>(() => FileManager.FileManager.CreateJsonFile("{}", "../escape", dir));
-            Assert.Throws<UnauthorizedAccessException>(() => FileManager.FileManager.ReadJsonFile("../escape", dir));
+            Assert.Throws<UnauthorizedAccessException>(() => FileManager.CreateJsonFile("{}", "../escape", dir));
+            Assert.Throws<UnauthorizedAccessException>(() => FileManager.ReadJsonFile("../escape", dir));
         }
     }
 }
