@@ -31,6 +31,23 @@ namespace Com.Zenvalor.Phoebe.FManager
         public static PhotosShowList s_lstPhotosShow = new PhotosShowList();
 
         /// <summary>
+        /// 网络照片URL的前缀
+        /// </summary>
+        public static string sg_HttpHead = "http://";
+
+        /// <summary>
+        /// 冲印参数表，下标为PhotoSize：相纸尺寸（英寸）、富士和柯达相纸单价
+        /// </summary>
+        public static PhotoPrintParamItem[] sg_PhotoPrintParamItemList = new PhotoPrintParamItem[]
+        {
+            new PhotoPrintParamItem(4, 6, 0.5, 0.75),
+            new PhotoPrintParamItem(4.5, 6, 0.75, 1),
+            new PhotoPrintParamItem(5, 7, 1.5, 2),
+            new PhotoPrintParamItem(6, 8, 2.5, 3),
+            new PhotoPrintParamItem(8, 10, 4, 5),
+        };
+
+        /// <summary>
         /// 好友数据源
         /// </summary>
         public static MyFriendsDataSource s_MyFriendDataSource = new MyFriendsDataSource();

@@ -46,10 +46,14 @@ namespace Com.Zenvalor.Phoebe.FManager
             XmlHelper.SetAttributeValue(GetNetAlbumNodeByAlbumID(albumID), attributeName, value);
         }
 
+        public XmlNode GetPhotoNodeByPhotoID(string photoID)
+        {
+            return XmlHelper.GetNode(RootNode, XmlConstStringDefine.sNet_PhotoElement, XmlConstStringDefine.sNet_PhotoElement_PhotoIDAttribute, photoID);
+        }
+
         public void ModifyPhotoAttributeValueByPhotoID(string photoID, string attributeName, string value)
         {
-            XmlNode photoNode = XmlHelper.GetNode(RootNode, XmlConstStringDefine.sNet_PhotoElement, XmlConstStringDefine.sNet_PhotoElement_PhotoIDAttribute, photoID);
-            XmlHelper.SetAttributeValue(photoNode, attributeName, value);
+            XmlHelper.SetAttributeValue(GetPhotoNodeByPhotoID(photoID), attributeName, value);
         }
     }
 }

@@ -16,5 +16,10 @@ namespace Com.Zenvalor.Phoebe.FManager
         /// 网络相册XML文件路径
         /// </summary>
         public static string s_NetAlbumXmlPath = PhoebeGlobalUtil.GetAppDataPath() + "\\" + XmlFileNames.m_sNetAlbumFileName;
+
+        /// <summary>
+        /// 打印工程XML文件路径
+        /// </summary>
+        public static string s_PrintPhotoXmlPath = PhoebeGlobalUtil.GetAppDataPath() + "\\" + XmlFileNames.m_sPrintPhotoFileName;
     }
 }
