@@ -31,6 +31,41 @@ namespace Com.Zenvalor.Phoebe.FManager
         public static PhotosShowList s_lstPhotosShow = new PhotosShowList();
 
         /// <summary>
+        /// 冲印篮
+        /// </summary>
+        public static PhotosBasketCollection s_PhotosBasketDataSource = new PhotosBasketCollection();
+
+        /// <summary>
+        /// 全部尺寸的裁剪图片
+        /// </summary>
+        public static PrintPhotoDataSource s_AllPrintPhotoDataSource = new PrintPhotoDataSource();
+
+        /// <summary>
+        /// 6寸裁剪图片
+        /// </summary>
+        public static PrintPhotoDataSource s_SixPrintPhotoDataSource = new PrintPhotoDataSource();
+
+        /// <summary>
+        /// 全幅6寸裁剪图片
+        /// </summary>
+        public static PrintPhotoDataSource s_FullSixPrintPhotoDataSource = new PrintPhotoDataSource();
+
+        /// <summary>
+        /// 7寸裁剪图片
+        /// </summary>
+        public static PrintPhotoDataSource s_SevenPrintPhotoDataSource = new PrintPhotoDataSource();
+
+        /// <summary>
+        /// 8寸裁剪图片
+        /// </summary>
+        public static PrintPhotoDataSource s_EightPrintPhotoDataSource = new PrintPhotoDataSource();
+
+        /// <summary>
+        /// 10寸裁剪图片
+        /// </summary>
+        public static PrintPhotoDataSource s_TenPrintPhotoDataSource = new PrintPhotoDataSource();
+
+        /// <summary>
         /// 网络照片URL的前缀
         /// </summary>
         public static string sg_HttpHead = "http://";

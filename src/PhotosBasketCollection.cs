@@ -95,7 +95,7 @@ namespace Com.Zenvalor.Phoebe.FManager
         /// <summary>
         /// 展开状态，展开/收缩.
         /// </summary>
-        public static readonly DependencyProperty ExpandStateProperty = DependencyProperty.Register("ExpandState", typeof(Com.Zenvalor.Phoebe.PhoebeGlobal.PhotosBasketStates), typeof(PhotosBasketCollection), new PropertyMetadata(Com.Zenvalor.Phoebe.PhoebeGlobal.PhotosBasketStates.Expanded));
+        public static readonly DependencyProperty ExpandStateProperty = DependencyProperty.Register("ExpandState", typeof(PhotosBasketStates), typeof(PhotosBasketCollection), new PropertyMetadata(PhotosBasketStates.Expanded));
         /// <summary>
         /// 图片DataSource数据源的对象.
         /// </summary>
@@ -103,7 +103,7 @@ namespace Com.Zenvalor.Phoebe.FManager
         /// <summary>
         /// 正常状态.(冲印状态，普通状态，定制冲印).
         /// </summary>
-        public Com.Zenvalor.Phoebe.PhoebeGlobal.PhotosBasketStates m_NormalBasketState;
+        public PhotosBasketStates m_NormalBasketState;
         /// <summary>
         /// 冲印状态属性.
         /// </summary>
@@ -150,7 +150,7 @@ namespace Com.Zenvalor.Phoebe.FManager
         {
             get
             {
-                return (Com.Zenvalor.Phoebe.PhoebeGlobal.PhotosBasketStates)(this.GetValue(ExpandStateProperty));
+                return (PhotosBasketStates)(this.GetValue(ExpandStateProperty));
             }
             set
             {

@@ -21,12 +21,14 @@ namespace Com.Zenvalor.Phoebe.FManager
         {
             m_Photo = new Photo(filePath, albumType);
             m_iSynState = synState;
+            PhotoCombinObjectManager.UniqueInstance.Add(this);
         }
 
         public RightShowPhoto(string filePath, AlbumType albumType, string thumbPath)
         {
             m_Photo = new Photo(filePath, albumType);
             m_Photo.ThumbnailDataFileProperty = thumbPath;
+            PhotoCombinObjectManager.UniqueInstance.Add(this);
         }
 
         private void RaisePropertyChanged(string propertyName)
