@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Xml;
 using Com.Zenvalor.Phoebe.FManager;
@@ -57,12 +56,7 @@ namespace FManager.Tests
 
         private string Picture(string name)
         {
-            string path = Path.Combine(m_Dir, name);
-            using (var bitmap = new Bitmap(40, 30))
-            {
-                bitmap.Save(path, ImageFormat.Png);
-            }
-            return path;
+            return TestPaths.Picture(m_Dir, name, 40, 30);
         }
 
         private static string FileState(XmlNode file)

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Xml;
 using Com.Zenvalor.Phoebe.FManager;
@@ -38,12 +36,7 @@ namespace FManager.Tests
 
         private string Picture(string name, int width, int height)
         {
-            string path = Path.Combine(m_Dir, name);
-            using (var bitmap = new Bitmap(width, height))
-            {
-                bitmap.Save(path, ImageFormat.Png);
-            }
-            return path;
+            return TestPaths.Picture(m_Dir, name, width, height);
         }
 
         private PrintProject Shown(string guid)

@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 
 namespace FManager.Tests
@@ -26,6 +28,19 @@ namespace FManager.Tests
             string dir = Path.Combine(Path.GetTempPath(), "fmtest-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        /// <summary>
+        /// Writes a blank PNG of the given size and returns its path.
+        /// </summary>
+        public static string Picture(string dir, string name, int width, int height)
+        {
+            string path = Path.Combine(dir, name);
+            using (var bitmap = new Bitmap(width, height))
+            {
+                bitmap.Save(path, ImageFormat.Png);
+            }
+            return path;
         }
     }
 }
