@@ -17,9 +17,9 @@ namespace Com.Zenvalor.Phoebe.FManager
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public RightShowPhoto(string filePath, int synState, AlbumType albumType)
+        public RightShowPhoto(string filePath, int synState, AlbumType albumType, long photoID = 0)
         {
-            m_Photo = new Photo(filePath, albumType);
+            m_Photo = new Photo(filePath, albumType, photoID);
             m_iSynState = synState;
             PhotoCombinObjectManager.UniqueInstance.Add(this);
         }

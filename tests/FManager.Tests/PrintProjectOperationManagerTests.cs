@@ -96,21 +96,26 @@ namespace FManager.Tests
         [Fact]
         public void NetAlbumPhotoGetsItsUrlsAndMarksTheProject()
         {
-            // RightShowPhoto's constructors give no net id, so the net photo here has id 0.
             XmlDocument doc = XmlHelper.CreateXmlDocument("NetAlbums");
-            XmlNode photo = XmlHelper.AddNode(XmlHelper.AddNode(doc.DocumentElement, XmlConstStringDefine.sNet_AlbumElement), XmlConstStringDefine.sNet_PhotoElement);
-            XmlHelper.SetAttributeValue(photo, XmlConstStringDefine.sNet_PhotoElement_PhotoIDAttribute, "0");
-            XmlHelper.SetAttributeValue(photo, XmlConstStringDefine.sNet_PhotoElement_TFURLAttribute, "h/t.jpg");
-            XmlHelper.SetAttributeValue(photo, XmlConstStringDefine.sNet_PhotoElement_MFURLAttribute, "h/m.jpg");
-            XmlHelper.SetAttributeValue(photo, XmlConstStringDefine.sNet_PhotoElement_OFURLAttribute, "h/o.jpg");
-            XmlHelper.SetAttributeValue(photo, XmlConstStringDefine.sNet_PhotoElement_SFURLAttribute, "h/s.jpg");
+            XmlNode album = XmlHelper.AddNode(doc.DocumentElement, XmlConstStringDefine.sNet_AlbumElement);
+            foreach (string id in new[] { "41", "42" })
+            {
+                XmlNode photo = XmlHelper.AddNode(album, XmlConstStringDefine.sNet_PhotoElement);
+                XmlHelper.SetAttributeValue(photo, XmlConstStringDefine.sNet_PhotoElement_PhotoIDAttribute, id);
+                XmlHelper.SetAttributeValue(photo, XmlConstStringDefine.sNet_PhotoElement_TFURLAttribute, "h/t" + id + ".jpg");
+                XmlHelper.SetAttributeValue(photo, XmlConstStringDefine.sNet_PhotoElement_MFURLAttribute, "h/m" + id + ".jpg");
+                XmlHelper.SetAttributeValue(photo, XmlConstStringDefine.sNet_PhotoElement_OFURLAttribute, "h/o" + id + ".jpg");
+                XmlHelper.SetAttributeValue(photo, XmlConstStringDefine.sNet_PhotoElement_SFURLAttribute, "h/s" + id + ".jpg");
+            }
             doc.Save(XmlFilePathes.s_NetAlbumXmlPath);
             FManagerDatas.m_NetAlbumXMLManage = new NetAlbumXMLManage();
+            var photos = new List<RightShowPhoto> { new RightShowPhoto(Picture("n.png", 80, 40), 0, AlbumType.NetAlbum, 42) };
 
-            m_Manager.AddPhotototPhotoProject("p1", Photos(AlbumType.NetAlbum, "n.png"), PhotoSize.SixInch, "netuser");
+            m_Manager.AddPhotototPhotoProject("p1", photos, PhotoSize.SixInch, "netuser");
 
             PrintImageInfo image = m_Project.Carts[0].m_printphotoproducts[0].info.pages.pageinfo.image;
-            Assert.Equal(new[] { "http://h/t.jpg", "http://h/m.jpg", "http://h/o.jpg", "http://h/s.jpg" }, new[] { image.SFURL, image.MFURL, image.OFURL, image.CSFURL });
+            Assert.Equal(new[] { "http://h/t42.jpg", "http://h/m42.jpg", "http://h/o42.jpg", "http://h/s42.jpg" }, new[] { image.SFURL, image.MFURL, image.OFURL, image.CSFURL });
+            Assert.Equal(42, image.photoid);
             Assert.Equal(((int)ContainNetPhoto.Contain).ToString(), m_Project.sContainNetPhoto);
             Assert.Equal("netuser", m_Project.NetUserName);
             Assert.Equal("netuser", m_Project.Carts[0].m_printphotoproducts[0].netUserName);
