@@ -2,8 +2,8 @@ using System;
 using System.IO.Compression;
 using System.Text;
 using System.IO;
-using Microsoft.JScript;
-using Microsoft.JScript.Vsa;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Com.Zenvalor.Phoebe.NetLink;
 using Convert = System.Convert;
 
@@ -11,14 +11,18 @@ namespace Com.Zenvalor.Phoebe.FManager
 {
     public static class DecodeJavascript
     {
-        //将流中数据读入字节数组
-        private static int ReadAllBytesFromStream(Stream stream, byte[] buffer)
+        //将流中数据读入字节数组，数组不够时加倍
+        private static int ReadAllBytesFromStream(Stream stream, ref byte[] buffer)
         {
             // Use this method is used to read all bytes from a stream.
             int offset = 0;
             int totalCount = 0;
             while (true)
             {
+                if (offset + 100 > buffer.Length)
+                {
+                    Array.Resize(ref buffer, buffer.Length * 2);
+                }
                 int bytesRead = stream.Read(buffer, offset, 100);
                 if (bytesRead == 0)
                 {
@@ -90,6 +94,14 @@ namespace Com.Zenvalor.Phoebe.FManager
             return (para0 + para2);
         }
 
+        //读出脚本中var语句所赋的值：只作为数据读取，不执行脚本
+        private static JToken ReadVarValue(string script, int varIndex)
+        {
+            JsonTextReader reader = new JsonTextReader(new StringReader(script.Substring(script.IndexOf('=', varIndex) + 1)));
+            reader.DateParseHandling = DateParseHandling.None;
+            return JToken.ReadFrom(reader);
+        }
+
         public static GetAlbumsListResult DecodeGetAlbumsList(ResponseData responseData)
         {
             GetAlbumsListResult getAlbumsListResult = new GetAlbumsListResult();
@@ -104,9 +116,9 @@ namespace Com.Zenvalor.Phoebe.FManager
                     memoryStream = new MemoryStream(responseData.ResponseDataArray);
                     gZipStream = new GZipStream(memoryStream, CompressionMode.Decompress);
 
-                    //设1M的空间来存贮解压后的数据
+                    //先设1M的空间来存贮解压后的数据
                     byte[] data = new byte[1048576];
-                    int iLength = ReadAllBytesFromStream(gZipStream, data);
+                    int iLength = ReadAllBytesFromStream(gZipStream, ref data);
                     byte[] result = new byte[iLength];
                     Array.Copy(data, result, iLength);
                     s = System.Text.Encoding.GetEncoding("GB18030").GetString(result);
@@ -123,13 +135,13 @@ namespace Com.Zenvalor.Phoebe.FManager
                 }
                 else
                 {
-                    ArrayObject AlbumInfoArray = (ArrayObject)Eval.JScriptEvaluate(s, _engine);
-                    int length1 = Convert.ToInt32(AlbumInfoArray.length);
+                    JArray AlbumInfoArray = (JArray)ReadVarValue(s, indexG8);
+                    int length1 = AlbumInfoArray.Count;
                     getAlbumsListResult.AlbumInfos = new AlbumInfo[length1];
-                    JSObject tempObj = null;
+                    JToken tempObj = null;
                     for (int index = 0; index < length1; ++index)
                     {
-                        tempObj = (JSObject)AlbumInfoArray[index];
+                        tempObj = AlbumInfoArray[index];
                         getAlbumsListResult.AlbumInfos[index].Id = Convert.ToInt64(tempObj["id"]);
                         getAlbumsListResult.AlbumInfos[index].Name = Convert.ToString(tempObj["name"]);
                         getAlbumsListResult.AlbumInfos[index].S = Convert.ToInt32(tempObj["s"]);
@@ -190,9 +202,9 @@ namespace Com.Zenvalor.Phoebe.FManager
                     memoryStream = new MemoryStream(responseData.ResponseDataArray);
                     gZipStream = new GZipStream(memoryStream, CompressionMode.Decompress);
 
-                    //设1M的空间来存贮解压后的数据
+                    //先设1M的空间来存贮解压后的数据
                     byte[] data = new byte[1048576];
-                    int iLength = ReadAllBytesFromStream(gZipStream, data);
+                    int iLength = ReadAllBytesFromStream(gZipStream, ref data);
                     byte[] result = new byte[iLength];
                     Array.Copy(data, result, iLength);
                     s = System.Text.Encoding.GetEncoding("GB18030").GetString(result);
@@ -214,19 +226,19 @@ namespace Com.Zenvalor.Phoebe.FManager
                     //判断是不是有sort
                     if (s.IndexOf("s", index8, s.IndexOf("=") - index8 + 1) != -1)
                     {
-                        getPhotosListResult.Sort = (string)Eval.JScriptEvaluate(s, _engine);
+                        getPhotosListResult.Sort = (string)ReadVarValue(s, indexG8);
                         getPhotosListResult.PhotoInfos = null;
                     }
                     else
                     {
                         getPhotosListResult.Sort = null;
-                        ArrayObject AlbumInfoArray = (ArrayObject)Eval.JScriptEvaluate(s, _engine);
-                        int length1 = Convert.ToInt32(AlbumInfoArray.length);
+                        JArray AlbumInfoArray = (JArray)ReadVarValue(s, indexG8);
+                        int length1 = AlbumInfoArray.Count;
                         getPhotosListResult.PhotoInfos = new PhotoInfo[length1];
-                        JSObject tempObj = null;
+                        JToken tempObj = null;
                         for (int index = 0; index < length1; ++index)
                         {
-                            tempObj = (JSObject)AlbumInfoArray[index];
+                            tempObj = AlbumInfoArray[index];
                             getPhotosListResult.PhotoInfos[index].Id = Convert.ToInt64(tempObj["id"]);
                             getPhotosListResult.PhotoInfos[index].S = Convert.ToInt32(tempObj["s"]);
                             getPhotosListResult.PhotoInfos[index].Ourl = AnalysisURL(Convert.ToString(tempObj["ourl"]),
@@ -255,19 +267,19 @@ namespace Com.Zenvalor.Phoebe.FManager
                     int indexG8Last = s.LastIndexOf("var g_p$");
                     //首先是获取Sort
                     string s1 = s.Substring(0, indexG8Last);
-                    getPhotosListResult.Sort = (string)Eval.JScriptEvaluate(s1, _engine);
+                    getPhotosListResult.Sort = (string)ReadVarValue(s1, 0);
 
                     //然后获取数组对象信息
                     s1 = s.Substring(indexG8Last);
-                    ArrayObject AlbumInfoArray = (ArrayObject)Eval.JScriptEvaluate(s1, _engine);
-                    int length1 = Convert.ToInt32(AlbumInfoArray.length);
+                    JArray AlbumInfoArray = (JArray)ReadVarValue(s1, 0);
+                    int length1 = AlbumInfoArray.Count;
 
                     //对数据赋值处理
                     getPhotosListResult.PhotoInfos = new PhotoInfo[length1];
-                    JSObject tempObj = null;
+                    JToken tempObj = null;
                     for (int index = 0; index < length1; ++index)
                     {
-                        tempObj = (JSObject)AlbumInfoArray[index];
+                        tempObj = AlbumInfoArray[index];
                         getPhotosListResult.PhotoInfos[index].Id = Convert.ToInt64(tempObj["id"]);
                         getPhotosListResult.PhotoInfos[index].S = Convert.ToInt32(tempObj["s"]);
                         getPhotosListResult.PhotoInfos[index].Ourl = AnalysisURL(Convert.ToString(tempObj["ourl"]),
@@ -312,9 +324,6 @@ namespace Com.Zenvalor.Phoebe.FManager
 
             return getPhotosListResult;
         }
-
-
-        static private VsaEngine _engine = VsaEngine.CreateEngine();
     }
 
     public struct AlbumInfo

@@ -7,8 +7,6 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
-using Microsoft.JScript;
-using Microsoft.JScript.Vsa;
 using System.IO.Compression;
 using Com.Zenvalor.Phoebe.PhoebeGlobal;
 using Com.Zenvalor.Phoebe.AlbumList;
@@ -85,7 +83,11 @@ namespace Com.Zenvalor.Phoebe.FManager
 
         public LocalFolderDataInfo AddFolderDataInfo(string folderFullPath, string folderShortPath, int count, string guid, int syn)
         {
-            LocalFolderDataInfo tempLocFolder = FindLocalFolderDataInfo(guid);
+            LocalFolderDataInfo tempLocFolder = null;
+            lock (s_lockData)
+            {
+                tempLocFolder = FindLocalFolderDataInfo(guid);
+            }
             if (System.Windows.Application.Current != null)
             {
                 PhoebeGlobalUtil.Invoke_s(System.Windows.Application.Current.Dispatcher,
@@ -94,6 +96,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                           {
                               lock (s_lockData)
                               {
+                                  tempLocFolder = FindLocalFolderDataInfo(guid);
                                   if (tempLocFolder == null)
                                   {
                                       tempLocFolder = new LocalFolderDataInfo(folderFullPath, folderShortPath, count, guid, syn);

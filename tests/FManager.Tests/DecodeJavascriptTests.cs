@@ -69,6 +69,21 @@ namespace FManager.Tests
         }
 
         [Fact]
+        public void ListsAreReadAsDataAndTheScriptAroundThemIsNotRun()
+        {
+            GetAlbumsListResult albums = DecodeJavascript.DecodeGetAlbumsList(Response(Albums + "showAlbums(g_a$100);", false));
+            GetPhotosListResult photos = DecodeJavascript.DecodeGetPhotosList(Response(Photos + "showPhotos(g_p$55);", false));
+            GetPhotosListResult sorted = DecodeJavascript.DecodeGetPhotosList(Response(Sort + Photos + "showPhotos(g_p$55);", false));
+
+            Assert.Equal(DecodeJsStatus.Success, albums.decodeJsStatus);
+            Assert.Equal("春天", albums.AlbumInfos[0].Name);
+            Assert.Equal(DecodeJsStatus.Success, photos.decodeJsStatus);
+            Assert.Equal(2, photos.PhotoInfos.Length);
+            Assert.Equal("10,9", sorted.Sort);
+            Assert.Equal(9, sorted.PhotoInfos[0].Id);
+        }
+
+        [Fact]
         public void PhotosListIsDecoded()
         {
             GetPhotosListResult result = DecodeJavascript.DecodeGetPhotosList(Response(Photos, false));
