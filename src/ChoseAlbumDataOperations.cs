@@ -249,7 +249,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                 else
                 {
                     int synState = PhoebeGlobalUtil.StringToInt(GetChoseFileNodeAttribute(filePath, XmlConstStringDefine.sChose_FileElement_SynStateAttribute));
-                    RightShowPhoto temp = new RightShowPhoto(filePath, synState, PhoebeGlobal.AlbumType.LifeRecord);
+                    RightShowPhoto temp = new RightShowPhoto(filePath, synState, PhoebeGlobal.AlbumType.Chosee);
                     string thumbPath = PhoebeGlobalThumbNailManager.GetThumbnailCachePath(filePath);
                     // Without a cached thumbnail, one is generated synchronously, which can slow
                     // display of large albums.

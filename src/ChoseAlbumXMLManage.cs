@@ -309,7 +309,7 @@ namespace Com.Zenvalor.Phoebe.FManager
         /// This builds an XPath string literal that can hold any quote mix. Without it, a path
         /// containing ' would break the query.
         /// </summary>
-        private static string ToXPathLiteral(string value)
+        internal static string ToXPathLiteral(string value)
         {
             if (value == null)
             {

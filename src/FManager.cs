@@ -12,10 +12,37 @@ namespace Com.Zenvalor.Phoebe.FManager
     public class ChoseAlbumDataCollection : ObservableCollection<ChoseAlbumDataInfo>
     {
         /// <summary>
+        /// 查找与增删项目共用的锁
+        /// </summary>
+        private readonly object m_LockData = new object();
+
+        /// <summary>
         /// 构造函数
         /// </summary>
         public ChoseAlbumDataCollection()
         {
+        }
+
+        /// <summary>
+        /// 增加项目，与查找互斥
+        /// </summary>
+        protected override void InsertItem(int index, ChoseAlbumDataInfo item)
+        {
+            lock (m_LockData)
+            {
+                base.InsertItem(index, item);
+            }
+        }
+
+        /// <summary>
+        /// 删除项目，与查找互斥
+        /// </summary>
+        protected override void RemoveItem(int index)
+        {
+            lock (m_LockData)
+            {
+                base.RemoveItem(index);
+            }
         }
 
         /// <summary>
@@ -68,16 +95,18 @@ namespace Com.Zenvalor.Phoebe.FManager
         /// <returns></returns>
         public ChoseAlbumDataInfo FindeChoseAlbumDataInfo(string guid)
         {
-            // The scan runs on the caller's thread, not through the dispatcher, so calling it
-            // while the dispatcher is changing the collection can make the enumerator throw;
-            // callers should already be on the UI thread or accept that risk.
-            foreach (ChoseAlbumDataInfo data in this)
+            // The scan runs on the caller's thread under the lock that adding and removing items
+            // take, so a worker thread never enumerates while the dispatcher changes the collection.
+            lock (m_LockData)
             {
-                // Guid comparison is ordinal and case-sensitive string equality, and a null guid
-                // only matches an item whose guid is also null.
-                if (data.ChoseAlbumGuid == guid)
+                foreach (ChoseAlbumDataInfo data in this)
                 {
-                    return data;
+                    // Guid comparison is ordinal and case-sensitive string equality, and a null guid
+                    // only matches an item whose guid is also null.
+                    if (data.ChoseAlbumGuid == guid)
+                    {
+                        return data;
+                    }
                 }
             }
             // Null means no album with that guid, including when the collection is empty.

@@ -207,8 +207,8 @@ namespace Com.Zenvalor.Phoebe.FManager
         {
             bool result = false;
             FriendAlbum find = this.Find(albumID);
-            // A missing album counts as success. A found album leaves result false even after the
-            // cover is set, so true here means only that the album was not found.
+            // A missing album counts as success, and a found album is a success once its cover is
+            // set.
             if (find == null)
             {
                 result = true;
@@ -222,6 +222,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                         // Unlike AddFriendAlbum, this assigns the value as given, so null or empty
                         // does overwrite the cover.
                         find.HostImage = sAlbumCover;
+                        result = true;
                     }
                     ));
                 }

@@ -59,8 +59,8 @@ namespace Com.Zenvalor.Phoebe.FManager
 
         #region public methods
         /// <summary>
-        /// Adds the friend only when no entry with the same FriendName is found. Always returns the
-        /// argument it was given, whether it was added or already present.
+        /// Adds the friend only when no entry with the same FriendName is found. Returns the entry
+        /// already in the collection, or the argument when it was added.
         /// </summary>
         public FriendInfo AddFriendInfo(FriendInfo friendInfo) {
             // thread safe
@@ -87,8 +87,8 @@ namespace Com.Zenvalor.Phoebe.FManager
 
                         Phoebe.PhoebeGlobal.PhoebeGlobalUtil.Invoke_s(dispatcher, priority, action);
                     }
+                    friendInfoNew = friendInfo;
                 }
-                friendInfoNew = friendInfo;
 
                 return friendInfoNew;
             }
@@ -186,18 +186,21 @@ namespace Com.Zenvalor.Phoebe.FManager
         }
 
         /// <summary>
-        /// Used to mark every friend as loaded or not loaded, for example after a login. It runs on
-        /// the calling thread rather than through the dispatcher, and only sets a flag on each
-        /// entry.
+        /// Used to mark every friend as loaded or not loaded, for example after a login. Like Find,
+        /// it reads the collection through the dispatcher without taking the lock, and only sets a
+        /// flag on each entry. Without an Application nothing is changed.
         /// </summary>
         public void SetAllFriendLoginLoadedStatus(bool isLoginLoaded)
         {
-            lock (m_LockObject)
+            if (Application.Current != null)
             {
-                for (int i = this.AccountsCollection.Count - 1; i >= 0; --i)
+                Phoebe.PhoebeGlobal.PhoebeGlobalUtil.Invoke_s(Application.Current.Dispatcher, DispatcherPriority.Normal, new System.Threading.ThreadStart(delegate
                 {
-                    this.AccountsCollection[i].IsLoginLoaded = isLoginLoaded;
-                }
+                    for (int i = this.AccountsCollection.Count - 1; i >= 0; --i)
+                    {
+                        this.AccountsCollection[i].IsLoginLoaded = isLoginLoaded;
+                    }
+                }));
             }
         }
 

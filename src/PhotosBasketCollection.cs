@@ -667,9 +667,10 @@ namespace Com.Zenvalor.Phoebe.FManager
                     // m_QuickIndex here.
                     BasketPhoto deletePhoto = this.m_QuickIndex[sKeys[i]];
                     // The item is removed from DataSource and from the shown list. When both are
-                    // the same list, the second Remove finds nothing.
-                    this.DataSource.Remove(deletePhoto);
-                    if (this.PhotosData.Remove(deletePhoto))
+                    // the same list, the second Remove finds nothing, so either removal clears the
+                    // right-side photo's in-basket flag.
+                    bool bRemoved = this.DataSource.Remove(deletePhoto);
+                    if (this.PhotosData.Remove(deletePhoto) || bRemoved)
                     {
                         RightShowPhoto rsPhoto = PhotoCombinObjectManager.UniqueInstance.GetRightPhoto(deletePhoto.PhotoProperty);
                         if (rsPhoto != null)

@@ -224,18 +224,17 @@ namespace Com.Zenvalor.Phoebe.FManager
                         {
                             foreach (PrintPhotoCart temCart in project.Carts)
                             {
-                                // A cart type of 10 or more marks Kodak paper. Any such cart
-                                // checked before the loop stops switches the pricing to Kodak.
+                                // A cart type of 10 or more marks Kodak paper. The loop visits
+                                // every cart, so any such cart switches the pricing to Kodak.
                                 if (temCart.type >= 10)
                                 {
                                     sPapertype = PaperType.KeDa;
                                 }
 
-                                if ((int)(printSize) == temCart.type)
+                                if (!Contain && (int)(printSize) == temCart.type)
                                 {
                                     SetCartNodebyPhotoList(photoList, printSize, temCart, sAccountName, out isContainNetPhoto);
                                     Contain = true;
-                                    break;
                                 }
                             }
 
@@ -516,7 +515,8 @@ namespace Com.Zenvalor.Phoebe.FManager
             int total_n = 0;
             double total_c = 0;
 
-            PaperType sPapertype = PaperType.FuShi;
+            // The paper type is the whole project's, so a Kodak cart after this photo's cart counts.
+            PaperType sPapertype = GetPhotoPaperType(printproject.guid);
             foreach (PrintPhotoCart cart in printproject.Carts)
             {
                 if (cart.type >= 10)
@@ -555,6 +555,9 @@ namespace Com.Zenvalor.Phoebe.FManager
 
             }       
             
+            // Removed counts above the stored totals take them to zero instead of wrapping around.
+            total_p = Math.Min(total_p, printproject.TotalProductCount);
+            total_n = (int)Math.Min((UInt32)total_n, printproject.TotalPrintCount);
             printproject.TotalProductCount = printproject.TotalProductCount - total_p;
             printproject.TotalPrintCount = printproject.TotalPrintCount - (UInt32)total_n;
             printproject.TotalPrice = printproject.TotalPrice - total_c;

@@ -173,8 +173,9 @@ namespace Com.Zenvalor.Phoebe.FManager
                     foreach (XmlNode node in friendNode.ChildNodes)
                     {
                         userName = XmlHelper.GetAttributeValue(node, XmlConstStringDefine.sShareUser_FriendUserElement_UserNameAttribute);
-                        // Entries without a user name are skipped, not added as blank friends.
-                        if (!string.IsNullOrEmpty(userName))
+                        // Entries without a user name are skipped, not added as blank friends, and
+                        // with no friend data source there is nothing to add to.
+                        if (!string.IsNullOrEmpty(userName) && FManagerDatas.s_MyFriendDataSource != null)
                         {
                             FManagerDatas.s_MyFriendDataSource.AccountsCollection.Add(new FriendInfo(userName));
                         }

@@ -225,9 +225,8 @@ namespace   Com.Zenvalor.Phoebe.FManager
             {
                 // The leading "//" searches the whole owning document, not just the descendants of
                 // parentNode. parentNode only has to be non-null and have children for the search
-                // to run. The value is wrapped in single quotes, so a value that contains a single
-                // quote makes the XPath invalid, and that case lands in the catch below.
-                string xpath = @"//" + xNodeName + @"[@" + xQueryAttributeName + @"='" + xQueryAttributeValue + @"']";
+                // to run. The value is written as an XPath literal, so it may hold either quote.
+                string xpath = @"//" + xNodeName + @"[@" + xQueryAttributeName + @"=" + ChoseAlbumXMLManage.ToXPathLiteral(xQueryAttributeValue) + @"]";
                 try
                 {
                     XmlNode node = parentNode.SelectSingleNode(xpath);
@@ -584,9 +583,11 @@ namespace   Com.Zenvalor.Phoebe.FManager
                 XmlNodeList nodelist = XmlHelper.GetNodeList(parentNode, xNodeName);
                 if (nodelist != null)
                 {
-                    foreach (XmlNode xNode in nodelist)
+                    // Count reads the whole selection first, so removing a node does not cut the
+                    // lazily read list short.
+                    for (int i = nodelist.Count - 1; i >= 0; i--)
                     {
-                        parentNode.RemoveChild(xNode);
+                        parentNode.RemoveChild(nodelist[i]);
                     }
                     rvt = true;
                 }
@@ -602,9 +603,8 @@ namespace   Com.Zenvalor.Phoebe.FManager
 
             if (parentNode != null)
             {
-                // GetNode may return a node anywhere in the document. RemoveChild throws when that
-                // node is not a direct child of parentNode.
-                XmlNode node = XmlHelper.GetNode(parentNode, xNodeName, xQueryAttributeName, xQueryAttributeValue);
+                // The path is relative to parentNode, so only its direct children are matched.
+                XmlNode node = XmlHelper.GetNode(parentNode, xNodeName + @"[@" + xQueryAttributeName + @"=" + ChoseAlbumXMLManage.ToXPathLiteral(xQueryAttributeValue) + @"]");
                 if (node != null)
                 {
                     parentNode.RemoveChild(node);
@@ -794,19 +794,16 @@ namespace   Com.Zenvalor.Phoebe.FManager
                 // touched. If serialization fails here, the existing target file is still intact.
                 xmlDoc.Save(sTempFilePath);                
 
-                // The target is deleted before copying because File.Copy without the overwrite
-                // flag throws when the destination already exists.
-                if (System.IO.File.Exists(destPath))
-                {
-                    System.IO.File.Delete(destPath);
-                }                
-                // The temporary file stays in place after the copy. The next save of a file with
-                // the same name deletes it.
-                System.IO.File.Copy(sTempFilePath, destPath);
+                // The copy overwrites the target, so the target is not deleted before a copy that
+                // could fail. The temporary file stays in place after the copy. The next save of a
+                // file with the same name deletes it.
+                System.IO.File.Copy(sTempFilePath, destPath, true);
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                // The failure is logged and passed on, so the caller does not take it for a save.
+                PhoebeGlobalTrace.WriteMsgLog("[XmlHelper.SaveXmlDocument]: " + e.Message + "\r\nPath: " + destPath, true);
+                throw;
             }
         } // end of SaveXmlDocument
     } // end of XmlHelper Class

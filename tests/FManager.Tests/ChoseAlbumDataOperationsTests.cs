@@ -118,6 +118,7 @@ namespace FManager.Tests
             });
             foreach (RightShowPhoto photo in FManagerDatas.s_lstPhotosShow.DataSource)
             {
+                Assert.Equal(AlbumType.Chosee, photo.PhotoProperty.AlbumTypeProperty);
                 using (var thumb = new Bitmap(new MemoryStream(File.ReadAllBytes(photo.PhotoProperty.ThumbnailDataFileProperty))))
                 {
                     Assert.Equal(FileManager.s_DecoderHeight, thumb.Height);

@@ -94,6 +94,20 @@ namespace FManager.Tests
         }
 
         [Fact]
+        public void KodakCartAfterTheSizesCartPricesAddedAndDeletedPhotos()
+        {
+            m_Manager.AddPhotototPhotoProject("p1", Photos(AlbumType.Local, "a.png"), PhotoSize.SixInch, "me");
+            m_Project.AddItem(new PrintPhotoCart { type = 10 + (int)PhotoSize.SevenInch });
+            List<RightShowPhoto> photos = Photos(AlbumType.Local, "b.png", "c.png");
+
+            m_Manager.AddPhotototPhotoProject("p1", photos, PhotoSize.SixInch, "me");
+            Assert.Equal(0.5 + 2 * 0.75, m_Project.TotalPrice);
+
+            m_Manager.DeletePhotoinPrintProject(photos[0].PhotoProperty.FilePath, m_Project);
+            Assert.Equal(0.5 + 0.75, m_Project.TotalPrice);
+        }
+
+        [Fact]
         public void NetAlbumPhotoGetsItsUrlsAndMarksTheProject()
         {
             XmlDocument doc = XmlHelper.CreateXmlDocument("NetAlbums");
