@@ -378,7 +378,7 @@ namespace filemanager
 					thedelfilelink=this.RootFolder+fileexename;
 					
 					temptext=temptext+"</td><td>";
-					temptext=temptext+"<a href='"+Page.Server.UrlEncode( thedelfilelink)+"' target=_blank onmouseup=\"makemenua('"+fileexename+"','"+Page.Request.QueryString["fdname"]+"','"+i.Name+"','"+thedelfilelink+"')\">";
+					temptext=temptext+"<a href='"+Page.Server.UrlEncode( thedelfilelink)+"' target=_blank onmouseup=\"makemenua('"+ScriptArg(fileexename)+"','"+ScriptArg(Page.Request.QueryString["fdname"])+"','"+ScriptArg(i.Name)+"','"+ScriptArg(thedelfilelink)+"')\">";
 
 					temptext=temptext+i.Name; 
 					
@@ -393,6 +393,12 @@ namespace filemanager
 		public bool ThumbnailCallback()	
 		{
 			return false; 
+		}
+
+		//把值写成事件属性中脚本的字符串参数
+		private string ScriptArg(string value)
+		{
+			return HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(value));
 		}
 
 		private bool UnderRootFolder(string fullpath)
@@ -427,7 +433,7 @@ namespace filemanager
 				{
 					temptext=temptext+"<img src="+ImageFolder+"endfd.gif border=0 height=17>";
 				}
-				temptext=temptext+"</td><td><a href=?fdname="+Page.Server.UrlEncode(strthefd)+"/"+Page.Server.UrlEncode(i.Name.ToString())+" onMouseup=\"makemenu('"+i.Name.ToString()+"','"+Page.Server.UrlDecode(strthefd)+ i.FullName.ToString().Replace(nowdirectory,"").Replace("\\","/").Replace("//","/")+ "','"+ strthefd.Replace(nowdirectory,"")+"','','1');\">";
+				temptext=temptext+"</td><td><a href=?fdname="+Page.Server.UrlEncode(strthefd)+"/"+Page.Server.UrlEncode(i.Name.ToString())+" onMouseup=\"makemenu('"+ScriptArg(i.Name.ToString())+"','"+ScriptArg(Page.Server.UrlDecode(strthefd)+ i.FullName.ToString().Replace(nowdirectory,"").Replace("\\","/").Replace("//","/"))+ "','"+ ScriptArg(strthefd.Replace(nowdirectory,""))+"','','1');\">";
 				
 				temptext=temptext+i.Name.ToString();
 
@@ -480,7 +486,7 @@ namespace filemanager
 			thetext=thetext+"function makemenu(fdname,fdurl,pageurl,strtarget,showdel) { if(event.button==2) { one.addLink(\"在[\" + fdurl + \"]下创建新文件夹\",4,\"javascript:maketheurl('\" + fdurl + \"');\",\"\",\"在选定路径创建一个新的文件夹\",3); var thedeltext; if(showdel==\"0\") { thedeltext=\"javascript:window.alert('您不能删除该文件夹');\"; } else{ thedeltext=\"?delfdname=\" + escape(fdname) + \"&fdname=\" + escape(pageurl); } one.addLink(\"更改名称[\" + fdname + \"]\",5,\"javascript:retheurl('\" + fdurl + \"','\" + pageurl + \"','\" + fdname + \"');\",\"\",\"为选定的文件夹更改名称\",4); one.addLink(\"删除[\" + fdname + \"]\",3,thedeltext,\"\",\"删除选定的文件夹\",5); } else { HideMenu(0); } } function retheurl(strurl,pageurl,fdname) { var msgvalue = prompt(\"请输入新的文件夹名称\",fdname); if(msgvalue==\"\") { alert('您没有输入文件夹的名称,请再试一次'); } else if(msgvalue==null) { } else { navigate(\"?ReFdName=\" + escape(strurl) + \"&NewFd=\" + escape(msgvalue) + \"&fdname=\" + escape(pageurl)); } } function maketheurl(strurl) { var msgvalue = prompt(\"请输入文件夹名称\",\"新建文件夹\"); if(msgvalue==\"\") { alert('您没有输入文件夹的名称,请再试一次'); } else if(msgvalue==null) { } else { navigate(\"?mdname=\" + escape(msgvalue) + \"&fdname=\" + escape(strurl)); } } function makemenub(fdname,fdurl,pageurl,strtarget,showdel) { if(event.button==2) { one.addLink(\"在[\" + fdurl + \"]下创建新文件夹\",4,\"javascript:maketheurl('\" + fdurl + \"');\",\"\",\"在根目录下创建一个新的文件夹\",3); } } ";
 			thetext=thetext+"function makemenua(fdname,fdurl,filename,fileurl) { if(event.button==2) { one.addLink(\"另存为\",8,\"javascript:saveas('\" + fileurl + \"','\" + filename + \"');hiddenthemenu();\",\"\",\"更改选定文件的名称\",3); one.addLink(\"文件更名[\" + fdname + \"]\",8,\"javascript:refile('\" + fdname + \"','\" + fdurl + \"','\" + filename + \"');\",\"\",\"更改选定文件的名称\",4); one.addLink(\"删除[\" + fdname + \"]\",6,\"javascript:delfile('\" + fdname + \"','\" + fdurl + \"');\",\"\",\"删除选定的文件\",5); } } function refile(fdname,fdurl,filename){ var msgvalue1 = prompt('请输入文件名称',filename); if(msgvalue1==\"\") { alert('您没有输入文件的名称,请再试一次'); } else if(msgvalue1==null) { } else { navigate(\"?refilename=\" + escape(fdname) + \"&fdname=\" + escape(fdurl) + \"&newname=\" + escape(msgvalue1)); } } function delfile(fdname,fdurl){window.navigate(\"?delfilename=\" + escape(fdname) + \"&fdname=\" + escape(fdurl));}";
 			thetext=thetext+"</script>";
-			thetext=thetext+"<STYLE>.menutable { BORDER-RIGHT: #307ce8 1px solid; BORDER-TOP: #94bcf3 1px solid; FONT-SIZE: 12px; Z-INDEX: 100; BORDER-LEFT: #307ce8 5px solid; BORDER-BOTTOM: #307ce8 1px solid; POSITION: absolute; BACKGROUND-COLOR: #ffffff } .menutrin { CURSOR: hand; COLOR: #ffffff; BACKGROUND-COLOR: #1a71e6 } .menutrout { CURSOR: hand; COLOR: #000000 } .menutd0 { WIDTH: 28px; HEIGHT: 25px; TEXT-ALIGN: center; .menutd1 { WIDTH: 46px; FONT-FAMILY: Webdings; TEXT-ALIGN: right } .linktd1 { WIDTH: 46px } .menutd2 { WIDTH: 4px } .menuhr { BORDER-RIGHT: #307ce8 1px inset; BORDER-TOP: #307ce8 1px inset; BORDER-LEFT: #307ce8 1px inset; BORDER-BOTTOM: #307ce8 1px inset } </STYLE>";
+			thetext=thetext+"<STYLE>.menutable { BORDER-RIGHT: #307ce8 1px solid; BORDER-TOP: #94bcf3 1px solid; FONT-SIZE: 12px; Z-INDEX: 100; BORDER-LEFT: #307ce8 5px solid; BORDER-BOTTOM: #307ce8 1px solid; POSITION: absolute; BACKGROUND-COLOR: #ffffff } .menutrin { CURSOR: hand; COLOR: #ffffff; BACKGROUND-COLOR: #1a71e6 } .menutrout { CURSOR: hand; COLOR: #000000 } .menutd0 { WIDTH: 28px; HEIGHT: 25px; TEXT-ALIGN: center } .menutd1 { WIDTH: 46px; FONT-FAMILY: Webdings; TEXT-ALIGN: right } .linktd1 { WIDTH: 46px } .menutd2 { WIDTH: 4px } .menuhr { BORDER-RIGHT: #307ce8 1px inset; BORDER-TOP: #307ce8 1px inset; BORDER-LEFT: #307ce8 1px inset; BORDER-BOTTOM: #307ce8 1px inset } </STYLE>";
 
 
 
@@ -489,14 +495,20 @@ namespace filemanager
 			{
 				strthefd=Page.Request["fdname"].ToString().Replace("..","").Replace("../","").Replace("..","").Replace("./","").Replace("//","");
 
-				tmpnumber=Page.Server.UrlDecode(strthefd).LastIndexOf("/");
+				tmpnumber=strthefd.LastIndexOf("/");
 
 				
-				thefile_index=strthefd.Remove(tmpnumber,strthefd.Length-tmpnumber);
+				thefile_index=tmpnumber<0?"":strthefd.Remove(tmpnumber,strthefd.Length-tmpnumber);
 
-				thetext=thetext+"<a href='?fdname="+Page.Server.UrlEncode(thefile_index)+"' onMouseup=\"hiddenthemenu();\" title=点击返回上一级目录>【 返回上一级目录["+thefile_index+"] 】</a><table width=100% border =0 ><tr><td>当前路径：『<a href=javascript:; onMouseup=\"makemenu('"+thefile_index+"','"+strthefd+"','','','1');\">"+mRootFolder+Page.Server.UrlDecode(strthefd)+"</a>』</td></tr></table>";
+				thetext=thetext+"<a href='?fdname="+Page.Server.UrlEncode(thefile_index)+"' onMouseup=\"hiddenthemenu();\" title=点击返回上一级目录>【 返回上一级目录["+Page.Server.HtmlEncode(thefile_index)+"] 】</a><table width=100% border =0 ><tr><td>当前路径：『<a href=javascript:; onMouseup=\"makemenu('"+ScriptArg(thefile_index)+"','"+ScriptArg(strthefd)+"','','','1');\">"+Page.Server.HtmlEncode(mRootFolder+Page.Server.UrlDecode(strthefd))+"</a>』</td></tr></table>";
 
 				nowdirectory=Page.Server.MapPath(mRootFolder+Page.Server.UrlDecode(strthefd));
+				//解码后的路径须在根文件夹之下，否则显示根文件夹
+				if(!UnderRootFolder(nowdirectory))
+				{
+					strthefd="";
+					nowdirectory=Page.Server.MapPath(mRootFolder);
+				}
 
 			}
 			else
@@ -572,7 +584,7 @@ namespace filemanager
 							filenames  =FileName.Split('\\','/');
 							lastfilename=filenames[filenames.Length-1];
 							UploadedFilesnameSource=lastfilename;
-							filenameforValidate  =lastfilename.Split('.');
+							filenameforValidate  =lastfilename.TrimEnd('.',' ').Split('.');
 							string upfile_extension=filenameforValidate[filenameforValidate.Length-1];
 							upfile_extension=upfile_extension.ToLower(); 
 							//此处验证上传的文件类型
@@ -581,7 +593,7 @@ namespace filemanager
 								//此处判断文件是否同名
 								if(this.mAutoReName && File.Exists(Page.Server.MapPath(nowpath+"/"+lastfilename)))
 								{
-									lastfilename=DateTime.Now.ToString().Replace(":","").Replace(" ","").Replace("-","")+"_"+lastfilename; 
+									lastfilename=DateTime.Now.ToString("yyyyMMddHHmmss")+"_"+lastfilename; 
 									UploadedFilesnameSource=lastfilename;
 								}
 								lastfilename=nowpath+"/"+lastfilename;
@@ -589,13 +601,13 @@ namespace filemanager
 								upfilesize=UploadedFile.ContentLength;
 								if(mmaxsize>0 &&(folder_count+upfilesize/1024)>=mmaxsize)
 								{
-									Page.Response.Write("<br><font color=red>["+lastfilename+"]上传失败。因为上传的文件超过了限制的总尺寸,请删除部分文件再试</font><br><a href="+Page.Request.UrlReferrer.AbsolutePath+">点击这里返回</a>"); 
+									Page.Response.Write("<br><font color=red>["+lastfilename+"]上传失败。因为上传的文件超过了限制的总尺寸,请删除部分文件再试</font><br><a href="+Page.Request.Url.AbsolutePath+">点击这里返回</a>"); 
 									return; 
 								}
 								if(mmaxfile_count>0 && (fileindex+1)>mmaxfile_count)
 									
 								{
-									Page.Response.Write("<br><font color=red>["+lastfilename+"]上传失败。因为当前文件夹的文件总数超过了限制数,请删除部分文件再试</font><br><a href="+Page.Request.UrlReferrer.AbsolutePath+">点击这里返回</a>"); 
+									Page.Response.Write("<br><font color=red>["+lastfilename+"]上传失败。因为当前文件夹的文件总数超过了限制数,请删除部分文件再试</font><br><a href="+Page.Request.Url.AbsolutePath+">点击这里返回</a>"); 
 									return; 
 								}
 							
@@ -613,6 +625,7 @@ namespace filemanager
 										Page.Response.Write("上传文件错误：" + er1.Message);
 										return;
 									}
+									folder_count+=upfilesize/1024;
 									
 									if(mMiniature_Fd!="")
 									{
@@ -626,8 +639,19 @@ namespace filemanager
 										
 									System.Drawing.Image.GetThumbnailImageAbort myCallback = new System.Drawing.Image.GetThumbnailImageAbort(ThumbnailCallback);
 		
-										System.Drawing.Image FullsizeImage = System.Drawing.Image.FromFile(
-											Page.Server.MapPath(lastfilename));
+										System.Drawing.Image FullsizeImage;
+										try
+										{
+											FullsizeImage = System.Drawing.Image.FromFile(
+												Page.Server.MapPath(lastfilename));
+										}
+										catch(Exception)
+										{
+											//不是图片的文件不生成缩略图
+											fileindex++;
+											UploadedFile.InputStream.Close();
+											continue;
+										}
 										decimal imgheight,imgwidth ;
 										imgheight=(decimal)FullsizeImage.Width;
 										imgwidth=(decimal)FullsizeImage.Height;
@@ -681,6 +705,7 @@ namespace filemanager
 										catch(Exception erw)
 										{
 											newImage.Dispose(); 
+											FullsizeImage.Dispose(); 
 											UploadedFile.InputStream.Close();
 											Page.Response.Write("<br>写入缩略图错误:"+erw.Message);
 												return; 
@@ -720,7 +745,7 @@ namespace filemanager
 
 				//验证是否为允许的类型
 				
-				string[] theextenviadate=new_refilename.Split('.');
+				string[] theextenviadate=new_refilename.TrimEnd('.',' ').Split('.');
 
 				string theexten=theextenviadate[theextenviadate.Length-1];
 						

@@ -1,6 +1,7 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Net.Http;
 using Xunit;
 
 namespace FManager.Tests
@@ -57,6 +58,17 @@ namespace FManager.Tests
 
             Assert.Contains(">inner.txt</a>", page);
             Assert.Contains("UserFolder/enter", page);
+
+            // A folder name with an apostrophe is escaped in the menu scripts and the path shown.
+            Directory.CreateDirectory(UserPath("Tom's"));
+            File.WriteAllText(Path.Combine(UserPath("Tom's"), "f.txt"), "x");
+
+            string quoted = m_Web.Get("Default.aspx?fdname=/Tom%27s");
+
+            Assert.Contains("makemenu('','/Tom\\u0027s','','','1')", quoted);
+            Assert.Contains("makemenua('/Tom\\u0027s/f.txt','/Tom\\u0027s','f.txt','UserFolder/Tom\\u0027s/f.txt')", quoted);
+            Assert.Contains("UserFolder/Tom&#39;s", quoted);
+            Assert.DoesNotContain("Tom's", quoted);
         }
 
         [Fact]
@@ -72,11 +84,39 @@ namespace FManager.Tests
         }
 
         [Fact]
-        public void UploadOfBlockedExtensionIsRefused()
+        public void UploadOfAnExistingNameIsSavedUnderANewName()
         {
-            string page = m_Web.Upload("Default.aspx", "bad.aspx", new byte[] { 1, 2, 3 });
+            m_Web.Upload("Default.aspx", "dup.png", Png());
+            string page = m_Web.Upload("Default.aspx", "dup.png", Png());
+
+            Assert.DoesNotContain("上传文件错误", page);
+            Assert.Equal(2, Directory.GetFiles(UserPath(""), "*dup.png").Length);
+        }
+
+        [Fact]
+        public void NonImageUploadGetsNoThumbnailAndTheNextFileIsStillSaved()
+        {
+            var form = new MultipartFormDataContent();
+            form.Add(new ByteArrayContent(new byte[] { 1, 2, 3 }), "file", "notes.txt");
+            form.Add(new ByteArrayContent(Png()), "file2", "after.png");
+            form.Add(new StringContent("ok"), "thefile_update_ok");
+
+            m_Web.Client.PostAsync("Default.aspx", form).Result.EnsureSuccessStatusCode();
+
+            Assert.True(File.Exists(UserPath("notes.txt")));
+            Assert.False(File.Exists(Path.Combine(m_Web.Site, "thumbnails", "notes.txt")));
+            Assert.True(File.Exists(Path.Combine(m_Web.Site, "thumbnails", "after.png")));
+        }
+
+        [Theory]
+        [InlineData("bad.aspx")]
+        [InlineData("bad.aspx.")]
+        public void UploadOfBlockedExtensionIsRefused(string name)
+        {
+            string page = m_Web.Upload("Default.aspx", name, new byte[] { 1, 2, 3 });
 
             Assert.Contains("至少有一个文件被限制上传", page);
+            Assert.False(File.Exists(UserPath(name)));
             Assert.False(File.Exists(UserPath("bad.aspx")));
         }
 
@@ -97,10 +137,13 @@ namespace FManager.Tests
 
             m_Web.Get("Default.aspx?refilename=/ren.txt&newname=renamed.txt&fdname=");
             string refused = m_Web.Get("Default.aspx?refilename=/keep.txt&newname=keep.aspx&fdname=");
+            string refusedWithDot = m_Web.Get("Default.aspx?refilename=/keep.txt&newname=keep.aspx.&fdname=");
 
             Assert.False(File.Exists(UserPath("ren.txt")));
             Assert.True(File.Exists(UserPath("renamed.txt")));
             Assert.Contains("您更改的文件名被限制", refused);
+            Assert.Contains("您更改的文件名被限制", refusedWithDot);
+            Assert.False(File.Exists(UserPath("keep.aspx.")));
             Assert.True(File.Exists(UserPath("keep.txt")));
             Assert.False(File.Exists(UserPath("keep.aspx")));
         }
