@@ -269,20 +269,20 @@ namespace filemanager
 		private string temptext="";
 		public String Getfilelist(String filelist)
 		{
-			DirectoryInfo menu=new DirectoryInfo(filelist);
+			DirectoryInfo folder=new DirectoryInfo(filelist);
 			long fsize=0;
-			string tmpname="";
+			string extension="";
 			String thedelfilelink="";
 			string fileexename="";
-			foreach(FileInfo i in menu.GetFiles())
+			foreach(FileInfo i in folder.GetFiles())
 			{
 				fsize=i.Length/1024;
-				tmpname=i.Extension.ToString().ToLower().Replace(".","");
-				if(mDfile.IndexOf("|"+tmpname+"|")<0)
+				extension=i.Extension.ToLower().Replace(".","");
+				if(mDfile.IndexOf("|"+extension+"|")<0)
 				{
 					temptext=temptext+"<tr "+mtr_sty+"><td align=center>";
 
-					switch(tmpname)
+					switch(extension)
 					{
 						case "ini":
 							temptext=temptext+"<img src="+ImageFolder+"txt.gif border=0>";
@@ -382,7 +382,7 @@ namespace filemanager
 
 					temptext=temptext+i.Name; 
 					
-					temptext=temptext+"</a></td><td align=center>"+fsize+"K</td><td align=center>"+tmpname+"文件"+"<td align=center>"+i.LastWriteTime.ToString()+"</td></tr>";
+					temptext=temptext+"</a></td><td align=center>"+fsize+"K</td><td align=center>"+extension+"文件"+"<td align=center>"+i.LastWriteTime.ToString()+"</td></tr>";
 				}
 			}
 			return temptext;
@@ -416,9 +416,9 @@ namespace filemanager
 		}
 		public String Getfdname(String fdpath,int tempnumber)
 		{
-			DirectoryInfo menu=new DirectoryInfo(fdpath);
+			DirectoryInfo folder=new DirectoryInfo(fdpath);
 		
-			foreach(DirectoryInfo i in menu.GetDirectories("*"))
+			foreach(DirectoryInfo i in folder.GetDirectories("*"))
 			{
       
 				temptext=temptext+"<tr "+mtr_sty+"><td>";
@@ -433,9 +433,9 @@ namespace filemanager
 				{
 					temptext=temptext+"<img src="+ImageFolder+"endfd.gif border=0 height=17>";
 				}
-				temptext=temptext+"</td><td><a href=?fdname="+Page.Server.UrlEncode(strthefd)+"/"+Page.Server.UrlEncode(i.Name.ToString())+" onMouseup=\"makemenu('"+ScriptArg(i.Name.ToString())+"','"+ScriptArg(Page.Server.UrlDecode(strthefd)+ i.FullName.ToString().Replace(nowdirectory,"").Replace("\\","/").Replace("//","/"))+ "','"+ ScriptArg(strthefd.Replace(nowdirectory,""))+"','','1');\">";
+				temptext=temptext+"</td><td><a href=?fdname="+Page.Server.UrlEncode(strthefd)+"/"+Page.Server.UrlEncode(i.Name)+" onMouseup=\"makemenu('"+ScriptArg(i.Name)+"','"+ScriptArg(Page.Server.UrlDecode(strthefd)+ i.FullName.Replace(nowdirectory,"").Replace("\\","/").Replace("//","/"))+ "','"+ ScriptArg(strthefd.Replace(nowdirectory,""))+"','','1');\">";
 				
-				temptext=temptext+i.Name.ToString();
+				temptext=temptext+i.Name;
 
 				temptext=temptext+"</a></td><td>&nbsp;</td><td align=center>文件夹</td><td align=center>"+i.LastWriteTime.ToString()+"</td></tr>";
 			
@@ -449,8 +449,8 @@ namespace filemanager
 		{
 			String thetext="";
 
-			int tmpnumber;
-			string thefile_index="";
+			int slashindex;
+			string parent_fd="";
 			
 			thetext=thetext+"<script><!--\n";
 
@@ -493,14 +493,14 @@ namespace filemanager
 
 			if(Page.Request["fdname"]!=null && Page.Request["fdname"]!="")
 			{
-				strthefd=Page.Request["fdname"].ToString().Replace("..","").Replace("../","").Replace("..","").Replace("./","").Replace("//","");
+				strthefd=Page.Request["fdname"].Replace("..","").Replace("../","").Replace("..","").Replace("./","").Replace("//","");
 
-				tmpnumber=strthefd.LastIndexOf("/");
+				slashindex=strthefd.LastIndexOf("/");
 
 				
-				thefile_index=tmpnumber<0?"":strthefd.Remove(tmpnumber,strthefd.Length-tmpnumber);
+				parent_fd=slashindex<0?"":strthefd.Remove(slashindex,strthefd.Length-slashindex);
 
-				thetext=thetext+"<a href='?fdname="+Page.Server.UrlEncode(thefile_index)+"' onMouseup=\"hiddenthemenu();\" title=点击返回上一级目录>【 返回上一级目录["+Page.Server.HtmlEncode(thefile_index)+"] 】</a><table width=100% border =0 ><tr><td>当前路径：『<a href=javascript:; onMouseup=\"makemenu('"+ScriptArg(thefile_index)+"','"+ScriptArg(strthefd)+"','','','1');\">"+Page.Server.HtmlEncode(mRootFolder+Page.Server.UrlDecode(strthefd))+"</a>』</td></tr></table>";
+				thetext=thetext+"<a href='?fdname="+Page.Server.UrlEncode(parent_fd)+"' onMouseup=\"hiddenthemenu();\" title=点击返回上一级目录>【 返回上一级目录["+Page.Server.HtmlEncode(parent_fd)+"] 】</a><table width=100% border =0 ><tr><td>当前路径：『<a href=javascript:; onMouseup=\"makemenu('"+ScriptArg(parent_fd)+"','"+ScriptArg(strthefd)+"','','','1');\">"+Page.Server.HtmlEncode(mRootFolder+Page.Server.UrlDecode(strthefd))+"</a>』</td></tr></table>";
 
 				nowdirectory=Page.Server.MapPath(mRootFolder+Page.Server.UrlDecode(strthefd));
 				//解码后的路径须在根文件夹之下，否则显示根文件夹
@@ -523,8 +523,8 @@ namespace filemanager
 			
 			
 			
-			int fileindex=0;
-			int folder_count=0;
+			int file_count=0;
+			int folder_size=0;
 			if(Page.Request.Form["thefile_update_ok"]!=null && Page.Request.Form["thefile_update_ok"]!="")
 			{
 				string errtext="";
@@ -535,16 +535,16 @@ namespace filemanager
 				{
 					if(mmaxsize>0 || mmaxfile_count>0)
 					{
-						DirectoryInfo menu=new DirectoryInfo(nowdirectory);
+						DirectoryInfo folder=new DirectoryInfo(nowdirectory);
 						
-						foreach(FileInfo i in menu.GetFiles())
+						foreach(FileInfo i in folder.GetFiles())
 						{
-							fileindex++; 
-							folder_count+=Convert.ToInt32((i.Length/1024));
+							file_count++; 
+							folder_size+=Convert.ToInt32(i.Length/1024);
 						}
 						if(mmaxfile_count>0)
 						{
-						if(fileindex>=mmaxfile_count)
+						if(file_count>=mmaxfile_count)
 						{
 							stopsave=true;
 								errtext="当前目录的文件总数已经达到或超过限制的数量，只有删除其它文件后才能继续上传<br>";
@@ -552,7 +552,7 @@ namespace filemanager
 						}
 						if(mmaxsize>0)
 						{
-							if(folder_count>=mmaxsize)
+							if(folder_size>=mmaxsize)
 							{
 
 								stopsave=true; 
@@ -599,12 +599,12 @@ namespace filemanager
 								lastfilename=nowpath+"/"+lastfilename;
 
 								upfilesize=UploadedFile.ContentLength;
-								if(mmaxsize>0 &&(folder_count+upfilesize/1024)>=mmaxsize)
+								if(mmaxsize>0 &&(folder_size+upfilesize/1024)>=mmaxsize)
 								{
 									Page.Response.Write("<br><font color=red>["+lastfilename+"]上传失败。因为上传的文件超过了限制的总尺寸,请删除部分文件再试</font><br><a href="+Page.Request.Url.AbsolutePath+">点击这里返回</a>"); 
 									return; 
 								}
-								if(mmaxfile_count>0 && (fileindex+1)>mmaxfile_count)
+								if(mmaxfile_count>0 && (file_count+1)>mmaxfile_count)
 									
 								{
 									Page.Response.Write("<br><font color=red>["+lastfilename+"]上传失败。因为当前文件夹的文件总数超过了限制数,请删除部分文件再试</font><br><a href="+Page.Request.Url.AbsolutePath+">点击这里返回</a>"); 
@@ -625,7 +625,7 @@ namespace filemanager
 										Page.Response.Write("上传文件错误：" + er1.Message);
 										return;
 									}
-									folder_count+=upfilesize/1024;
+									folder_size+=upfilesize/1024;
 									
 									if(mMiniature_Fd!="")
 									{
@@ -648,13 +648,13 @@ namespace filemanager
 										catch(Exception)
 										{
 											//不是图片的文件不生成缩略图
-											fileindex++;
+											file_count++;
 											UploadedFile.InputStream.Close();
 											continue;
 										}
-										decimal imgheight,imgwidth ;
-										imgheight=(decimal)FullsizeImage.Width;
-										imgwidth=(decimal)FullsizeImage.Height;
+										decimal imgwidth,imgheight ;
+										imgwidth=FullsizeImage.Width;
+										imgheight=FullsizeImage.Height;
 
 										decimal changewidth=new decimal(100);
 										decimal changeheight=new decimal(66); 
@@ -662,19 +662,19 @@ namespace filemanager
 										{
 											
 										
-											if(imgheight>imgwidth)
+											if(imgwidth>imgheight)
 											{
 
-												changewidth=(decimal)mMiniature_width;
+												changewidth=mMiniature_width;
 								
-												changeheight=(decimal)imgwidth/(decimal)imgheight*changewidth;
+												changeheight=imgheight/imgwidth*changewidth;
 											}
 											else
 											{
 
-												changeheight=(decimal)mMiniature_height;
+												changeheight=mMiniature_height;
 					
-												changewidth=(decimal)imgheight/(decimal)imgwidth*changeheight;
+												changewidth=imgwidth/imgheight*changeheight;
 
 
 											}
@@ -716,7 +716,7 @@ namespace filemanager
 
 
 									
-									fileindex++; 
+									file_count++; 
 									UploadedFile.InputStream.Close();
 								}
 							}
@@ -745,9 +745,9 @@ namespace filemanager
 
 				//验证是否为允许的类型
 				
-				string[] theextenviadate=new_refilename.TrimEnd('.',' ').Split('.');
+				string[] newnameforValidate=new_refilename.TrimEnd('.',' ').Split('.');
 
-				string theexten=theextenviadate[theextenviadate.Length-1];
+				string theexten=newnameforValidate[newnameforValidate.Length-1];
 						
 				theexten=theexten.ToLower();
 						
