@@ -5,7 +5,6 @@ using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Com.Zenvalor.Phoebe.NetLink;
-using Convert = System.Convert;
 
 namespace Com.Zenvalor.Phoebe.FManager
 {
@@ -128,18 +127,18 @@ namespace Com.Zenvalor.Phoebe.FManager
                     s = System.Text.Encoding.GetEncoding("GB18030").GetString(responseData.ResponseDataArray);
                 }
 
-                int indexG8 = s.IndexOf("var g_a$");
-                if (indexG8 == -1)
+                int varIndex = s.IndexOf("var g_a$");
+                if (varIndex == -1)
                 {
                     getAlbumsListResult.AlbumInfos = null;
                 }
                 else
                 {
-                    JArray AlbumInfoArray = (JArray)ReadVarValue(s, indexG8);
-                    int length1 = AlbumInfoArray.Count;
-                    getAlbumsListResult.AlbumInfos = new AlbumInfo[length1];
+                    JArray AlbumInfoArray = (JArray)ReadVarValue(s, varIndex);
+                    int length = AlbumInfoArray.Count;
+                    getAlbumsListResult.AlbumInfos = new AlbumInfo[length];
                     JToken tempObj = null;
-                    for (int index = 0; index < length1; ++index)
+                    for (int index = 0; index < length; ++index)
                     {
                         tempObj = AlbumInfoArray[index];
                         getAlbumsListResult.AlbumInfos[index].Id = Convert.ToInt64(tempObj["id"]);
@@ -214,31 +213,31 @@ namespace Com.Zenvalor.Phoebe.FManager
                     s = System.Text.Encoding.GetEncoding("GB18030").GetString(responseData.ResponseDataArray);
                 }
 
-                int indexG8 = s.IndexOf("var g_p$");
-                if (indexG8 == -1)
+                int varIndex = s.IndexOf("var g_p$");
+                if (varIndex == -1)
                 {
                     getPhotosListResult.Sort = null;
                     getPhotosListResult.PhotoInfos = null;
                 }
-                else if (indexG8 != -1 && s.IndexOf("var g_p$", indexG8 + 8) == -1)
+                else if (varIndex != -1 && s.IndexOf("var g_p$", varIndex + 8) == -1)
                 {
-                    int index8 = indexG8 + 8;
+                    int suffixIndex = varIndex + 8;
                     //判断是不是有sort
-                    if (s.IndexOf("s", index8, s.IndexOf("=") - index8 + 1) != -1)
+                    if (s.IndexOf("s", suffixIndex, s.IndexOf("=") - suffixIndex + 1) != -1)
                     {
-                        getPhotosListResult.Sort = (string)ReadVarValue(s, indexG8);
+                        getPhotosListResult.Sort = (string)ReadVarValue(s, varIndex);
                         getPhotosListResult.PhotoInfos = null;
                     }
                     else
                     {
                         getPhotosListResult.Sort = null;
-                        JArray AlbumInfoArray = (JArray)ReadVarValue(s, indexG8);
-                        int length1 = AlbumInfoArray.Count;
-                        getPhotosListResult.PhotoInfos = new PhotoInfo[length1];
+                        JArray PhotoInfoArray = (JArray)ReadVarValue(s, varIndex);
+                        int length = PhotoInfoArray.Count;
+                        getPhotosListResult.PhotoInfos = new PhotoInfo[length];
                         JToken tempObj = null;
-                        for (int index = 0; index < length1; ++index)
+                        for (int index = 0; index < length; ++index)
                         {
-                            tempObj = AlbumInfoArray[index];
+                            tempObj = PhotoInfoArray[index];
                             getPhotosListResult.PhotoInfos[index].Id = Convert.ToInt64(tempObj["id"]);
                             getPhotosListResult.PhotoInfos[index].S = Convert.ToInt32(tempObj["s"]);
                             getPhotosListResult.PhotoInfos[index].Ourl = AnalysisURL(Convert.ToString(tempObj["ourl"]),
@@ -264,22 +263,22 @@ namespace Com.Zenvalor.Phoebe.FManager
                 }
                 else
                 {
-                    int indexG8Last = s.LastIndexOf("var g_p$");
+                    int lastVarIndex = s.LastIndexOf("var g_p$");
                     //首先是获取Sort
-                    string s1 = s.Substring(0, indexG8Last);
+                    string s1 = s.Substring(0, lastVarIndex);
                     getPhotosListResult.Sort = (string)ReadVarValue(s1, 0);
 
                     //然后获取数组对象信息
-                    s1 = s.Substring(indexG8Last);
-                    JArray AlbumInfoArray = (JArray)ReadVarValue(s1, 0);
-                    int length1 = AlbumInfoArray.Count;
+                    s1 = s.Substring(lastVarIndex);
+                    JArray PhotoInfoArray = (JArray)ReadVarValue(s1, 0);
+                    int length = PhotoInfoArray.Count;
 
                     //对数据赋值处理
-                    getPhotosListResult.PhotoInfos = new PhotoInfo[length1];
+                    getPhotosListResult.PhotoInfos = new PhotoInfo[length];
                     JToken tempObj = null;
-                    for (int index = 0; index < length1; ++index)
+                    for (int index = 0; index < length; ++index)
                     {
-                        tempObj = AlbumInfoArray[index];
+                        tempObj = PhotoInfoArray[index];
                         getPhotosListResult.PhotoInfos[index].Id = Convert.ToInt64(tempObj["id"]);
                         getPhotosListResult.PhotoInfos[index].S = Convert.ToInt32(tempObj["s"]);
                         getPhotosListResult.PhotoInfos[index].Ourl = AnalysisURL(Convert.ToString(tempObj["ourl"]),

@@ -41,9 +41,8 @@ namespace Com.Zenvalor.Phoebe.FManager
         {
             try
             {
-                string _fileArea = FilePath;
                 //Create file path based on file area
-                string fullPath = CombineInFolder(_fileArea, fileName + @".json");
+                string fullPath = CombineInFolder(FilePath, fileName + @".json");
 
                 //check if file exists
                 if (!System.IO.File.Exists(fullPath))
