@@ -32,16 +32,15 @@ namespace Com.Zenvalor.Phoebe.FManager
                 XmlNodeList groupNodeList = XmlHelper.GetNodeList(FManagerDatas.m_ChoseAlbumXMLManage.RootNode, XmlConstStringDefine.sChose_AlbumElement);
                 if (groupNodeList != null)
                 {
-                    foreach (XmlNode groupNode_temp in groupNodeList)
+                    foreach (XmlNode groupNode in groupNodeList)
                     {
                         // An album with no stored sync state is written back as NetUnknown first.
                         // Without this, the int.Parse below would throw on an empty value.
-                        string synState = XmlHelper.GetAttributeValue(groupNode_temp, XmlConstStringDefine.sChose_AlbumElement_SynStateAttribute);
+                        string synState = XmlHelper.GetAttributeValue(groupNode, XmlConstStringDefine.sChose_AlbumElement_SynStateAttribute);
                         if (string.IsNullOrEmpty(synState))
                         {
-                            int t_synState = (int)SyncStatesEnum.NetUnknown;
-                            synState = t_synState.ToString();
-                            XmlHelper.SetAttributeValue(groupNode_temp, XmlConstStringDefine.sChose_AlbumElement_SynStateAttribute, synState);
+                            synState = ((int)SyncStatesEnum.NetUnknown).ToString();
+                            XmlHelper.SetAttributeValue(groupNode, XmlConstStringDefine.sChose_AlbumElement_SynStateAttribute, synState);
                         }
                         if (Application.Current != null)
                         {
@@ -50,11 +49,11 @@ namespace Com.Zenvalor.Phoebe.FManager
                             // per-iteration node and synState, which are read when it runs.
                             PhoebeGlobalUtil.Invoke_s(Application.Current.Dispatcher, DispatcherPriority.Normal, new ThreadStart(delegate
                             {
-                                ChoseAlbumDataInfo temp = new ChoseAlbumDataInfo(XmlHelper.GetAttributeValue(groupNode_temp, XmlConstStringDefine.sChose_AlbumElement_NameAttribute), groupNode_temp.ChildNodes.Count,
-                                    XmlHelper.GetAttributeValue(groupNode_temp, XmlConstStringDefine.sChose_AlbumElement_GuidAttribute),
+                                ChoseAlbumDataInfo temp = new ChoseAlbumDataInfo(XmlHelper.GetAttributeValue(groupNode, XmlConstStringDefine.sChose_AlbumElement_NameAttribute), groupNode.ChildNodes.Count,
+                                    XmlHelper.GetAttributeValue(groupNode, XmlConstStringDefine.sChose_AlbumElement_GuidAttribute),
                                     int.Parse(synState));
 
-                                string isLocked = XmlHelper.GetAttributeValue(groupNode_temp, XmlConstStringDefine.sChose_AlbumElement_IsLockedAttribute);
+                                string isLocked = XmlHelper.GetAttributeValue(groupNode, XmlConstStringDefine.sChose_AlbumElement_IsLockedAttribute);
                                 // A missing lock attribute means unlocked. Any other value must be
                                 // a valid bool.Parse literal.
                                 if (string.IsNullOrEmpty(isLocked))
@@ -162,7 +161,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                 return newName;
             }
             list.Sort();
-            int length = 0;
+            int suffix = 0;
             // Picks the smallest positive suffix not yet taken, so gaps are reused. The bare base
             // name counts as 1. Example: base name, base2 and base4 give {1,2,4}, so the loop
             // returns 3. With {1,2,3} it runs to Count+1 and returns 4.
@@ -170,11 +169,11 @@ namespace Com.Zenvalor.Phoebe.FManager
             {
                 if (!list.Contains(i))
                 {
-                    length = i;
+                    suffix = i;
                     break;
                 }
             }
-            newName = newName + length;
+            newName = newName + suffix;
             return newName;
         }
 
@@ -324,17 +323,17 @@ namespace Com.Zenvalor.Phoebe.FManager
                 }
                 // Only other albums are checked, so two albums never end up sharing a name through
                 // rename.
-                XmlNodeList tempNode = XmlHelper.GetExcludeNodeList(FManagerDatas.m_ChoseAlbumXMLManage.RootNode, XmlConstStringDefine.sChose_AlbumElement, XmlConstStringDefine.sChose_AlbumElement_GuidAttribute, choseAlbumGuid.ToString());
-                bool isExsit = false;
-                foreach (XmlNode temp in tempNode)
+                XmlNodeList otherAlbumNodes = XmlHelper.GetExcludeNodeList(FManagerDatas.m_ChoseAlbumXMLManage.RootNode, XmlConstStringDefine.sChose_AlbumElement, XmlConstStringDefine.sChose_AlbumElement_GuidAttribute, choseAlbumGuid.ToString());
+                bool isExist = false;
+                foreach (XmlNode temp in otherAlbumNodes)
                 {
                     if (XmlHelper.GetAttributeValue(temp, XmlConstStringDefine.sChose_AlbumElement_NameAttribute) == newName)
                     {
-                        isExsit = true;
+                        isExist = true;
                         break;
                     }
                 }
-                if (!isExsit)
+                if (!isExist)
                 {
                     if (XmlHelper.SetAttributeValue(modifyNode, XmlConstStringDefine.sChose_AlbumElement_NameAttribute, newName))
                     {
@@ -617,8 +616,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                         synState = XmlHelper.GetAttributeValue(fileNode, XmlConstStringDefine.sChose_FileElement_SynStateAttribute);
                         if (string.IsNullOrEmpty(synState))
                         {
-                            int t_synState = (int)SyncStatesEnum.NetUnknown;
-                            synState = t_synState.ToString();
+                            synState = ((int)SyncStatesEnum.NetUnknown).ToString();
                             XmlHelper.SetAttributeValue(fileNode, XmlConstStringDefine.sChose_FileElement_SynStateAttribute, synState);
                         }
                         // Only NetUnknown files are returned as uploads. Files in any other state
@@ -801,8 +799,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                 string sSynAttribute = XmlHelper.GetAttributeValue(choseNode, XmlConstStringDefine.sChose_AlbumElement_SynStateAttribute);
                 if (string.IsNullOrEmpty(sSynAttribute))
                 {
-                    int t_sSynAttribute = (int)SyncStatesEnum.NetUnknown;
-                    sSynAttribute = t_sSynAttribute.ToString();
+                    sSynAttribute = ((int)SyncStatesEnum.NetUnknown).ToString();
                     XmlHelper.SetAttributeValue(choseNode, XmlConstStringDefine.sChose_AlbumElement_SynStateAttribute, sSynAttribute);
                 }
                 string albumIDstring = XmlHelper.GetAttributeValue(choseNode, XmlConstStringDefine.sChose_AlbumElement_AlbumIDAttribute);

@@ -43,7 +43,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                 // only made in memory until SaveChoseAlbumXML is called.
                 if (string.IsNullOrEmpty(GetXmlVersion()))
                 {
-                    SetXmlVersion(1.ToString());
+                    SetXmlVersion(AlbumXmlVersionDefine.m_dChoseAlbumXmlVersion.ToString());
                 }
             }
             catch (System.Exception)
@@ -62,7 +62,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                 {
                     m_XmlDocument = XmlHelper.CreateXmlDocument(XmlConstStringDefine.sChose_RootElement);
                     m_RootNode = m_XmlDocument.DocumentElement;
-                    SetXmlVersion(1.ToString());
+                    SetXmlVersion(AlbumXmlVersionDefine.m_dChoseAlbumXmlVersion.ToString());
                     SaveChoseAlbumXML();
                 }
                 catch (System.Exception)
@@ -155,7 +155,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                                 if (XmlHelper.GetAttributeValue(n, XmlConstStringDefine.sLocal_FileElement_PhotoIDAttribute) == array[i])
                                 {
                                     XmlHelper.SetAttributeValue(n, XmlConstStringDefine.sChose_FileElement_SynStateAttribute, ((int)synState).ToString());
-                                    if ((int)synState == (int)SyncStatesEnum.FinSynToNet)
+                                    if (synState == SyncStatesEnum.FinSynToNet)
                                     {
                                         XmlHelper.SetAttributeValue(n, XmlConstStringDefine.sChose_FileElement_SynChecksumAttribute, "0");
                                     }
@@ -181,7 +181,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                                 if (XmlHelper.GetAttributeValue(n, XmlConstStringDefine.sLocal_FileElement_FullPathAttribute) == array[i])
                                 {
                                     XmlHelper.SetAttributeValue(n, XmlConstStringDefine.sChose_FileElement_SynStateAttribute, ((int)synState).ToString());
-                                    if ((int)synState == (int)SyncStatesEnum.FinSynToNet)
+                                    if (synState == SyncStatesEnum.FinSynToNet)
                                     {
                                         XmlHelper.SetAttributeValue(n, XmlConstStringDefine.sChose_FileElement_SynChecksumAttribute, "0");
                                     }
@@ -428,7 +428,7 @@ namespace Com.Zenvalor.Phoebe.FManager
             {
                 XmlHelper.SetAttributeValue(fileNode, XmlConstStringDefine.sChose_FileElement_PhotoIDAttribute, photoID.ToString());
                 XmlHelper.SetAttributeValue(fileNode, XmlConstStringDefine.sChose_FileElement_SynStateAttribute, ((int)syn).ToString());
-                if ((int)syn == (int)SyncStatesEnum.FinSynToNet)
+                if (syn == SyncStatesEnum.FinSynToNet)
                 {
                     XmlHelper.SetAttributeValue(fileNode, XmlConstStringDefine.sChose_FileElement_SynChecksumAttribute, "0");
                 }

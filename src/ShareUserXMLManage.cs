@@ -29,7 +29,7 @@ namespace Com.Zenvalor.Phoebe.FManager
             if (this.m_XmlDocument == null)
             {
                 m_sSaveFolderPath = PhoebeGlobal.PhoebeGlobalUtil.GetExtractDirPath(m_sSaveFolderPath);
-                return LoadShareUserXML(m_sSaveFolderPath + "ShareUser.xml");
+                return LoadShareUserXML(m_sSaveFolderPath + XmlFileNames.m_sShareUserName);
             }
             return true;
         }
@@ -57,7 +57,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                 // disk keeps no version until it is saved.
                 if (string.IsNullOrEmpty(this.GetXmlVersion()))
                 {
-                    this.SetXmlVersion(1d.ToString());
+                    this.SetXmlVersion(AlbumXmlVersionDefine.m_dShareUserXmlVersion.ToString());
                 }
                 return true;
             }
@@ -100,7 +100,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                                         XmlConstStringDefine.sShareUser_ClassElement_NameAttribute,
                                         XmlConstStringDefine.sShareUser_ClassElement_FirendValue);
 
-            SetXmlVersion(1d.ToString());
+            SetXmlVersion(AlbumXmlVersionDefine.m_dShareUserXmlVersion.ToString());
 
             XmlHelper.SaveXmlDocument(m_XmlDocument, filePath);
         }
@@ -126,7 +126,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                             return;
                         }
                     }
-                    XmlHelper.SaveXmlDocument(this.m_XmlDocument, m_sSaveFolderPath + "ShareUser.xml");
+                    XmlHelper.SaveXmlDocument(this.m_XmlDocument, m_sSaveFolderPath + XmlFileNames.m_sShareUserName);
                 }
             }
         }
@@ -161,7 +161,7 @@ namespace Com.Zenvalor.Phoebe.FManager
             // Each signed-in user gets their own folder under the app data path's Users folder.
             // Later saves go to this same folder.
             m_sSaveFolderPath = BuildLoginUserFullPath(sLoginUserName);
-            LoadShareUserXML(m_sSaveFolderPath + "ShareUser.xml");
+            LoadShareUserXML(m_sSaveFolderPath + XmlFileNames.m_sShareUserName);
 
             if (m_RootNode.HasChildNodes)
             {
