@@ -8,7 +8,7 @@ namespace Com.Zenvalor.Phoebe.FManager
     /// </summary>
     public class CropPhoto
     {
-        private const int s_iPrintDpi = 250;
+        internal const int s_iPrintDpi = 250;
 
         private readonly Photo m_Photo;
 

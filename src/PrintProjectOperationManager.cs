@@ -89,7 +89,7 @@ namespace Com.Zenvalor.Phoebe.FManager
             pinfo.image = cProperty.CropPhotoPrintImageInfo;
             pages.Version = "1.0";
 
-            pages.PrintDpi = 250;
+            pages.PrintDpi = CropPhoto.s_iPrintDpi;
             pages.pageinfo=pinfo;
             info.pages=pages;
 
@@ -131,7 +131,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                 // Records the file's last write time so later changes to the source photo can be
                 // detected. For a path that does not exist, File.GetLastWriteTime returns a fixed
                 // early date rather than throwing.
-                product.OriPhotoTicks = product.OriPhotoTicks = File.GetLastWriteTime(rshowphoto.PhotoProperty.FilePath).Ticks;
+                product.OriPhotoTicks = File.GetLastWriteTime(rshowphoto.PhotoProperty.FilePath).Ticks;
                 cart.m_printphotoproducts.Add(product);
                 if (AlbumType.NetAlbum == rshowphoto.PhotoProperty.AlbumTypeProperty)
                 {
@@ -231,7 +231,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                                     sPapertype = PaperType.KeDa;
                                 }
 
-                                if (!Contain && (int)(printSize) == temCart.type)
+                                if (!Contain && (int)printSize == temCart.type)
                                 {
                                     SetCartNodebyPhotoList(photoList, printSize, temCart, sAccountName, out isContainNetPhoto);
                                     Contain = true;
@@ -272,7 +272,7 @@ namespace Com.Zenvalor.Phoebe.FManager
 
                             // Only a batch that contains a net photo sets the net flag and account
                             // name. A later batch of local photos does not clear them.
-                            if ((int)ContainNetPhoto.Contain == (int)isContainNetPhoto)
+                            if (ContainNetPhoto.Contain == isContainNetPhoto)
                             {
                                 project.sContainNetPhoto = ((int)isContainNetPhoto).ToString();
                                 project.NetUserName = sAccountName;
@@ -448,7 +448,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                     PrintProjectXML xml = this.GetProjectByID(id);
                     if (xml != null)
                     {
-                        if (Convert.ToInt16(xml.ExcuteState) == 4 && Convert.ToInt16(xml.isAnonyCommuniwithYXP) == 1 &&
+                        if (Convert.ToInt16(xml.ExcuteState) == (int)PrintProjectExecuteStates.WaitPay && Convert.ToInt16(xml.isAnonyCommuniwithYXP) == (int)AnonyorUserCommuniwithYXP.User &&
                             string.IsNullOrEmpty(xml.URL))
                         {
                         }
@@ -528,7 +528,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                 // visited.
                 for (int index = cart.m_printphotoproducts.Count - 1; index >= 0; index--)
                 {
-                    product = (PrintPhotoProduct)cart.m_printphotoproducts[index];
+                    product = cart.m_printphotoproducts[index];
                     if (photosPath == product.oriFilaPath)
                     {
                         total_n += Convert.ToInt32(product.count);
@@ -569,7 +569,7 @@ namespace Com.Zenvalor.Phoebe.FManager
             {
                 printproject.TotalProductCount = 0;
                 printproject.TotalPrintCount = 0;
-                printproject.TotalPrice = (double)0;
+                printproject.TotalPrice = 0;
             }
 
 
@@ -590,7 +590,7 @@ namespace Com.Zenvalor.Phoebe.FManager
 
             else
             {
-                return (PhotoSize)(encodeType);
+                return (PhotoSize)encodeType;
             }
         }
 
@@ -610,7 +610,7 @@ namespace Com.Zenvalor.Phoebe.FManager
                     {
                         for (int index = cart.m_printphotoproducts.Count - 1; index >= 0; index--)
                         {
-                            product = (PrintPhotoProduct)cart.m_printphotoproducts[index];
+                            product = cart.m_printphotoproducts[index];
                             if (oriPhotoPath == product.oriFilaPath)
                             {
                                 product.oriFilaPath = desPhotoPath;
