@@ -58,7 +58,7 @@ namespace Com.Zenvalor.Phoebe.FManager
             }
         }
 
-        private bool m_sIsLoginLoaded = false;
+        private bool m_bIsLoginLoaded = false;
         /// <summary>
         /// Plain field, not a dependency property, so bindings get no change notice when it is set.
         /// </summary>
@@ -66,11 +66,11 @@ namespace Com.Zenvalor.Phoebe.FManager
         {
             get
             {
-                return m_sIsLoginLoaded;
+                return m_bIsLoginLoaded;
             }
             set
             {
-                m_sIsLoginLoaded = value;
+                m_bIsLoginLoaded = value;
             }
         }
 

@@ -26,9 +26,9 @@ namespace Com.Zenvalor.Phoebe.FManager
                                                                                                  typeof(MyFriendsDataSource),
                                                                                                  new PropertyMetadata(null));
         public static readonly DependencyProperty MyAccountNameProperty = DependencyProperty.Register("MyAccountName",
-                                                         (typeof(string)),
+                                                         typeof(string),
                                                          typeof(MyFriendsDataSource),
-                                                         new PropertyMetadata(("")));
+                                                         new PropertyMetadata(""));
         #endregion
 
         #region Constructor
@@ -100,36 +100,31 @@ namespace Com.Zenvalor.Phoebe.FManager
         /// </summary>
         public FriendInfo Find(string sFriendName)
         {
-            System.Threading.ThreadStart action = null;
-
+            FriendInfo find = null;
+            if (Application.Current != null)
             {
-                FriendInfo find = null;
-                if (Application.Current != null)
+                Dispatcher dispatcher = Application.Current.Dispatcher;
+                DispatcherPriority priority = DispatcherPriority.Normal;
+                System.Threading.ThreadStart action = delegate
                 {
-                    Dispatcher dispatcher = Application.Current.Dispatcher;
-                    DispatcherPriority priority = DispatcherPriority.Normal;
-                    if (action == null)
-                        action = delegate
+                    for (int i = this.AccountsCollection.Count - 1; i >= 0; --i)
+                    {
+                        if (this.AccountsCollection[i].FriendName == sFriendName)
                         {
-                            for (int i = this.AccountsCollection.Count - 1; i >= 0; --i)
-                            {
-                                if (this.AccountsCollection[i].FriendName == sFriendName)
-                                {
-                                    // The result is captured by the delegate. It reaches the
-                                    // caller only if Invoke_s has run the action before it
-                                    // returns.
-                                    find = this.AccountsCollection[i];
-                                    return;
-                                }
-                            }
+                            // The result is captured by the delegate. It reaches the
+                            // caller only if Invoke_s has run the action before it
+                            // returns.
+                            find = this.AccountsCollection[i];
                             return;
-                        };
+                        }
+                    }
+                    return;
+                };
 
-                    Phoebe.PhoebeGlobal.PhoebeGlobalUtil.Invoke_s(dispatcher, priority, action);
-                }
-
-                return find;
+                Phoebe.PhoebeGlobal.PhoebeGlobalUtil.Invoke_s(dispatcher, priority, action);
             }
+
+            return find;
         }
 
         /// <summary>
@@ -140,22 +135,19 @@ namespace Com.Zenvalor.Phoebe.FManager
         public void ClearAllFriendData() {
             lock (m_LockObject)
             {
-                System.Threading.ThreadStart action = null;
-
                 if (Application.Current != null)
                 {
                     Dispatcher dispatcher = Application.Current.Dispatcher;
                     DispatcherPriority priority = DispatcherPriority.Normal;
-                    if (action == null)
-                        action = delegate
+                    System.Threading.ThreadStart action = delegate
+                    {
+                        for (int i = this.AccountsCollection.Count - 1; i >= 0; --i)
                         {
-                            for (int i = this.AccountsCollection.Count - 1; i >= 0; --i)
-                            {
-                                this.AccountsCollection[i].ClearAllAlbum();
-                            }
-                            this.AccountsCollection.Clear();
-                            this.MyAccountName = string.Empty;
-                        };
+                            this.AccountsCollection[i].ClearAllAlbum();
+                        }
+                        this.AccountsCollection.Clear();
+                        this.MyAccountName = string.Empty;
+                    };
 
                     Phoebe.PhoebeGlobal.PhoebeGlobalUtil.Invoke_s(dispatcher, priority, action);
                 }
@@ -208,8 +200,6 @@ namespace Com.Zenvalor.Phoebe.FManager
         {
             lock (m_LockObject)
             {
-                System.Threading.ThreadStart action = null;
-
                 // The lookup runs under the same lock as AddFriendInfo, so an add and a delete for
                 // the same name do not interleave.
                 FriendInfo find = Find(sFriendName);
@@ -219,14 +209,13 @@ namespace Com.Zenvalor.Phoebe.FManager
                     {
                         Dispatcher dispatcher = Application.Current.Dispatcher;
                         DispatcherPriority priority = DispatcherPriority.Normal;
-                        if (action == null)
-                            action = delegate
-                            {
-                                // The albums are cleared before the entry leaves the collection,
-                                // matching the order used in ClearAllFriendData.
-                                find.ClearAllAlbum();
-                                this.AccountsCollection.Remove(find);
-                            };
+                        System.Threading.ThreadStart action = delegate
+                        {
+                            // The albums are cleared before the entry leaves the collection,
+                            // matching the order used in ClearAllFriendData.
+                            find.ClearAllAlbum();
+                            this.AccountsCollection.Remove(find);
+                        };
 
                         Phoebe.PhoebeGlobal.PhoebeGlobalUtil.Invoke_s(dispatcher, priority, action);
                     }

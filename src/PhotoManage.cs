@@ -52,7 +52,7 @@ namespace Com.Zenvalor.Phoebe.FManager
             this.CollectionChanged += new NotifyCollectionChangedEventHandler(LocalFolderDataCollection_CollectionChanged);
         }
 
-        private System.Windows.Visibility m_ImpotyFolderTipVisi;
+        private System.Windows.Visibility m_ImportFolderTipVisi;
         private int m_iLocalFolderCount;
 
 
@@ -167,10 +167,10 @@ namespace Com.Zenvalor.Phoebe.FManager
         {
             lock (s_lockData)
             {
-                LocalFolderDataInfo tempDelete = FindLocalFolderDataInfo(guid);
-                if (tempDelete != null)
+                LocalFolderDataInfo tempFolder = FindLocalFolderDataInfo(guid);
+                if (tempFolder != null)
                 {
-                    tempDelete.SynStateProperty = synState;
+                    tempFolder.SynStateProperty = synState;
                 }
             }
         }
@@ -179,10 +179,10 @@ namespace Com.Zenvalor.Phoebe.FManager
         {
             lock (s_lockData)
             {
-                LocalFolderDataInfo tempDelete = FindLocalFolderDataInfo(folderGuid);
-                if (tempDelete != null)
+                LocalFolderDataInfo tempFolder = FindLocalFolderDataInfo(folderGuid);
+                if (tempFolder != null)
                 {
-                    tempDelete.FolderShortPathProperty = folderName;
+                    tempFolder.FolderShortPathProperty = folderName;
                 }
             }
         }
@@ -191,10 +191,10 @@ namespace Com.Zenvalor.Phoebe.FManager
         {
             lock (s_lockData)
             {
-                LocalFolderDataInfo tempDelete = FindLocalFolderDataInfo(folderGuid);
-                if (tempDelete != null)
+                LocalFolderDataInfo tempFolder = FindLocalFolderDataInfo(folderGuid);
+                if (tempFolder != null)
                 {
-                    tempDelete.FolderFullPath = folderPath;
+                    tempFolder.FolderFullPath = folderPath;
                 }
             }
         }
@@ -203,11 +203,11 @@ namespace Com.Zenvalor.Phoebe.FManager
         {
             get 
             {
-                return (m_ImpotyFolderTipVisi);
+                return (m_ImportFolderTipVisi);
             }
             set 
             {
-                m_ImpotyFolderTipVisi = value;
+                m_ImportFolderTipVisi = value;
                 OnPropertyChanged("ImportFolderTipVisi");
             }
         }

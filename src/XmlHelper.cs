@@ -331,7 +331,7 @@ namespace   Com.Zenvalor.Phoebe.FManager
             {
                 // Unlike the GetNode overloads, this path has no "//", so it is evaluated relative
                 // to parentNode. A plain name matches only direct children.
-                string xpath = @"" + xNodeName + @"";
+                string xpath = xNodeName;
                 try
                 {
                     XmlNodeList nodelist = parentNode.SelectNodes(xpath);
